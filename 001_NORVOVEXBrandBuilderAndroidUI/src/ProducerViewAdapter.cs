@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+using Android.Graphics;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+
+namespace NORVOVEX.BrandBuilder.AndroidUI
+{
+    /// <summary>
+    /// List adapter for rancher profiles. Each row's buttons carry their target link in Hint, and
+    /// the click goes to the shared listener passed in.
+    /// </summary>
+    public class ProducerViewAdapter : BaseAdapter<NORVOVEX.BrandBuilder.Portable.RancherProfile> 
+    {
+        List<NORVOVEX.BrandBuilder.Portable.RancherProfile> items;
+        Activity context;
+        Android.Views.View.IOnClickListener myListener;
+        public ProducerViewAdapter(Activity context, List<NORVOVEX.BrandBuilder.Portable.RancherProfile> items, Android.Views.View.IOnClickListener myListener) : base()
+        {
+            this.context = context;
+            this.items = items;
+            this.myListener = myListener;
+        }
+        public override long GetItemId(int position)
+        {
+            // The row position doubles as the id, so ids change whenever the list order changes.
+            return position;
+        }
+        public override NORVOVEX.BrandBuilder.Portable.RancherProfile this[int position]
+        {
+            get { return items[position]; }
+        }
+        public override int Count
+        {
+            get { return items.Count; }
+        }
+        public override Android.Views.View GetView(int position, Android.Views.View convertView,
+        ViewGroup parent)
+        {
+            var item = items[position];
+            View view = convertView;
+
+            // A recycled row keeps its old image when the new item has no thumbnail, because the
+            // image is only set inside the check below.
+            if (view == null) // no view to re-use, create new
+                view = context.LayoutInflater.Inflate(Resource.Layout.ProducerListView, null);
+
+            if (!string.IsNullOrEmpty(item.ThumbLocation))
+            {
+                // Thumbnail names are rewritten from "-car" to "-alt" under /producers/alt/. The
+                // download runs synchronously inside GetView, once for each row drawn.
+                Bitmap bitmap = GetImageBitmapFromUrl("http://www.brandsite.example/producers/alt/" + item.ThumbLocation.Replace("-car", "-alt"));
+                view.FindViewById<ImageView>(Resource.Id.imCattle).SetImageBitmap(bitmap);
+                bitmap?.Dispose();
+            }
+            view.FindViewById<TextView>(Resource.Id.tvRanchName).Text = item.RanchName;
+            view.FindViewById<TextView>(Resource.Id.tvLocation).Text = item.ProducerCity + ", " + item.ProducerState;
+            view.FindViewById<TextView>(Resource.Id.tvVideoLink).Text = item.VideoLink;
+            Button myPdfButton = view.FindViewById<Button>(Resource.Id.btnPdfLink);
+            myPdfButton.Text = item.ProducerName;
+            // The PDF link is the site root plus Directory plus pdfLocation, so Directory must
+            // begin with "/" and pdfLocation must follow it without a gap.
+            myPdfButton.Hint = "https://www.brandsite.example" + item.Directory + item.pdfLocation;
+
+            // A click handler is attached only once per row view. Because the link sits in Hint, a
+            // recycled row still passes its current item's link.
+            if (!(myPdfButton.HasOnClickListeners)) { myPdfButton.Click += (object e, EventArgs i) => { myListener.OnClick(myPdfButton); }; }
+            Button myButton = view.FindViewById<Button>(Resource.Id.btnVideoLink);
+            myButton.Text = "Play Video>>";
+            myButton.Hint = item.VideoLink;
+            if (!(myButton.HasOnClickListeners)) { myButton.Click += (object e, EventArgs i) => { myListener.OnClick(myButton); }; }
+
+            // Only an exact empty string hides the video button; a null VideoLink leaves it
+            // visible.
+            if (item.VideoLink == string.Empty)
+            {
+                view.FindViewById<Button>(Resource.Id.btnVideoLink).Visibility = ViewStates.Invisible;
+            }
+            else
+            {
+                view.FindViewById<Button>(Resource.Id.btnVideoLink).Visibility = ViewStates.Visible;
+            }
+            return view;
+        }
+
+        /// <summary>
+        /// Returns null when the download gives no bytes or the data cannot be decoded. Network
+        /// errors from DownloadData are not caught here.
+        /// </summary>
+        private Bitmap GetImageBitmapFromUrl(string url)
+        {
+            Bitmap imageBitmap = null;
+
+            using (var webClient = new System.Net.WebClient())
+            {
+                var imageBytes = webClient.DownloadData(url);
+                if (imageBytes != null && imageBytes.Length > 0)
+                {
+                    imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
+                }
+            }
+
+            return imageBitmap;
+        }
+    }
+}
