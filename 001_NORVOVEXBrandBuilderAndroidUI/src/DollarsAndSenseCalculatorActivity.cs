@@ -182,7 +182,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 				Double.TryParse (System.Text.RegularExpressions.Regex.Replace (txtNORVOVEXCostOfProduct.Text, @"[^.0-9]", string.Empty), out norvovexCostOfProduct) && 
 				txtTotalPlates.Text.Length > 0 && 
 				Int32.TryParse (System.Text.RegularExpressions.Regex.Replace (txtTotalPlates.Text, @"[^0-9]", string.Empty), out totalPlates)) {
-				var dollarsAndSense = new DollarsAndSense (menuPrice, totalPlates, norvovexCostOfProduct, selectCutIsChoice);
+				var dollarsAndSense = new DollarsAndSense (norvovexCostOfProduct, totalPlates, menuPrice, selectCutIsChoice);
 	
 				// "$#;-$#" rounds to whole dollars and prefixes negatives with "-$", so -1234.6
 				// shows as "-$1235". Zero shows as "$" alone, because '#' prints no digit for

@@ -11,9 +11,7 @@ using System.Linq;
 using System;
 
 using NORVOVEX.BrandBuilder.Portable;
-using FFImageLoading;
 using Android.Graphics;
-using FFImageLoading.Work;
 using Android.Views.Animations;
 
 namespace NORVOVEX.BrandBuilder.AndroidUI

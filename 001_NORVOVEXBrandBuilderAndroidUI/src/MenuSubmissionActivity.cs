@@ -11,7 +11,6 @@ using Android.Net;
 using Android.Runtime;
 using Android.Views;
 using Java.IO;
-using System.Diagnostics;
 using System.Text;
 
 namespace NORVOVEX.BrandBuilder.AndroidUI

@@ -7,7 +7,6 @@ using Android.OS;
 using Android.Text;
 using Android.Widget;
 using Flurry.Analytics;
-using Android.Support.V4.View;
 
 namespace NORVOVEX.BrandBuilder.AndroidUI
 {

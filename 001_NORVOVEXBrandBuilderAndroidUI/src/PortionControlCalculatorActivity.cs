@@ -229,7 +229,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                             FindViewById<TextView>(Resource.Id.lbResultTotalWeight).Text = "$0.00";
                             FindViewById<TextView>(Resource.Id.lbResultTotalValue).Text = string.Empty;
                             FindViewById<TextView>(Resource.Id.lbResultCompleteCalcs).Text = whole.CalculateTrueProductCostInPounds().ToString("C") + "/" + largerUnits;
-                            FindViewById<TextView>(Resource.Id.lbResultCompleteCalcsValue).Text = ((metricUnits) ? whole.CalculateTruePortionSizeInGrams() : whole.CalculateTrueProductCostInOunces()).ToString("C") + "/" + smallerUnits;
+                            FindViewById<TextView>(Resource.Id.lbResultCompleteCalcsValue).Text = ((metricUnits) ? whole.CalculateTrueProductCostInGrams() : whole.CalculateTrueProductCostInOunces()).ToString("C") + "/" + smallerUnits;
                             FindViewById<TextView>(Resource.Id.lbResultPricePerMenuPortion).Text = whole.CalculateFoodCostPerPlate().ToString("C");
                             FindViewById<TextView>(Resource.Id.lbResultPortionControlFoodCost).Text = whole.CalculateFoodCostPerPlatePercentage().ToString("P2");
                             FindViewById<TextView>(Resource.Id.lblResultGrossProfitDollarsPorPortionControl).Text = whole.CalculateGrossProfitDollarsPerPlate().ToString("C");
@@ -377,7 +377,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             if (!string.IsNullOrEmpty(sb.ToString()))
             {
                 new AlertDialog.Builder(this).SetPositiveButton("OK", (sender, args) => { })
-                .SetMessage("Please enter numeric values in the following fields: " + Environment.NewLine + sb)
+                .SetMessage("Please enter numeric values in the following fields: " + System.Environment.NewLine + sb)
                 .SetTitle("Invalid Entries Found")
                 .Show();
 

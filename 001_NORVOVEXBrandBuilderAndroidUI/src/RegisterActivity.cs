@@ -6,7 +6,6 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
-using Android.Util;
 using Android.Views;
 using Android.Widget;
 using NORVOVEX.BrandBuilder.Portable;
@@ -158,7 +157,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             {
                 AlertDialog.Builder alert = new AlertDialog.Builder(this);
                 alert.SetPositiveButton("OK", (sender2, args) => { return; });
-                alert.SetMessage("Please check the values in the following fields: " + Environment.NewLine + sb.ToString()).SetTitle("Invalid Entries Found").Show();
+                alert.SetMessage("Please check the values in the following fields: " + System.Environment.NewLine + sb.ToString()).SetTitle("Invalid Entries Found").Show();
                 return false;
             }
             return true;

@@ -74,7 +74,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Bearer", this.UserJwt);
 			// .Result blocks the calling thread until the response arrives, unlike the awaited
 			// read that follows.
-			HttpResponseMessage response = Client.GetAsync("https://api.salestools.example/salestoolsapp/members/GetUser").Result;
+			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "members/GetUser").Result;
 			if(response.IsSuccessStatusCode)
 			{
 				var allResponse = await response.Content.ReadAsStringAsync();
@@ -161,7 +161,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 			Client.DefaultRequestHeaders.Accept.Clear();
 			// No Authorization is set here, so whatever bearer token an earlier call left on the
 			// shared client goes out with this request.
-			var request = new HttpRequestMessage(HttpMethod.Post, "https://api.salestools.example/salestoolsapp/members/login");
+			var request = new HttpRequestMessage(HttpMethod.Post, ApiSettings.ServiceRoot + "members/login");
 
 			var keyValues = new List<KeyValuePair<string,string>>();
 			keyValues.Add( new KeyValuePair<string, string>("emailAddress", this.EmailAddress));
@@ -184,7 +184,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		{
 			Client.DefaultRequestHeaders.Accept.Clear();
 			// encodedGuid is added to the URL as given, so the caller must escape it first.
-			HttpResponseMessage response = Client.GetAsync("https://api.salestools.example/salestoolsapp/members/gettokenforuser?userId=" + encodedGuid).Result;
+			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "members/gettokenforuser?userId=" + encodedGuid).Result;
 			if(response.IsSuccessStatusCode)
 			{
 				return await response.Content.ReadAsStringAsync();
@@ -206,7 +206,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 			Client.DefaultRequestHeaders.Accept.Clear ();
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserJwt);
 			// The member's Key is sent as the restaurantCoKey query value.
-			HttpResponseMessage response = Client.GetAsync("https://api.salestools.example/salestoolsapp/members/GetSpecialistEmail?restaurantCoKey=" + this.Key).Result;
+			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "members/GetSpecialistEmail?restaurantCoKey=" + this.Key).Result;
 			if(response.IsSuccessStatusCode)
 			{
 				return await response.Content.ReadAsStringAsync();
@@ -225,7 +225,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		{
 			Client.DefaultRequestHeaders.Accept.Clear();
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserJwt);
-			HttpResponseMessage response = await Client.GetAsync("https://api.salestools.example/salestoolsapp/members/GetSpecialistStatus/");
+			HttpResponseMessage response = await Client.GetAsync(ApiSettings.ServiceRoot + "members/GetSpecialistStatus/");
 			// bool.Parse throws FormatException on a body other than "true" or "false", case
 			// ignored, and on a null body it throws ArgumentNullException.
 			return (response.IsSuccessStatusCode) ? bool.Parse(await response.Content.ReadAsStringAsync()) : false;
@@ -235,7 +235,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		{
 			Client.DefaultRequestHeaders.Accept.Clear ();
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Bearer", this.UserJwt);
-			HttpResponseMessage response = Client.GetAsync ("https://api.salestools.example/salestoolsapp/members/GetCompaniesToListForUser").Result;
+			HttpResponseMessage response = Client.GetAsync (ApiSettings.ServiceRoot + "members/GetCompaniesToListForUser").Result;
 			if (response.IsSuccessStatusCode) 
 			{
 				var allResponse = await response.Content.ReadAsStringAsync ();
@@ -253,7 +253,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		{
 			Client.DefaultRequestHeaders.Accept.Clear ();
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Bearer", this.UserJwt);
-			HttpResponseMessage response = Client.GetAsync ("https://api.salestools.example/salestoolsapp/members/GetUserInfo?contactKey=" + contactKey).Result;
+			HttpResponseMessage response = Client.GetAsync (ApiSettings.ServiceRoot + "members/GetUserInfo?contactKey=" + contactKey).Result;
 			if (response.IsSuccessStatusCode) 
 			{
 				var allResponse = await response.Content.ReadAsStringAsync ();
@@ -274,7 +274,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		public async Task<string> Register()
 		{
 			Client.DefaultRequestHeaders.Accept.Clear ();
-			var request = new HttpRequestMessage(HttpMethod.Post, "https://api.salestools.example/salestoolsapp/members/register");
+			var request = new HttpRequestMessage(HttpMethod.Post, ApiSettings.ServiceRoot + "members/register");
 
 			var keyValues = new List<KeyValuePair<string,string>>();
 			keyValues.Add( new KeyValuePair<string, string>("fullName", this.FullName));

@@ -73,7 +73,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)this.UserId);
 			// The filter is added to the query without escaping, so characters like & or # change
 			// the request.
-			HttpResponseMessage response = Client.GetAsync("https://api.salestools.example/salestoolsapp/menumania/GetCompaniesToImpersonate?filter=" + filter).Result;
+			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "menumania/GetCompaniesToImpersonate?filter=" + filter).Result;
 			if(response.IsSuccessStatusCode)
 			{
 				var allResponse = await response.Content.ReadAsStringAsync();
@@ -91,7 +91,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)this.UserId);
 			// The doubles are turned into text with the current culture, so on a comma-decimal
 			// locale 45.5 becomes "45,5" in the path.
-			HttpResponseMessage response = Client.GetAsync("https://api.salestools.example/salestoolsapp/menumania/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey).Result;
+			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "menumania/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey).Result;
 			if(response.IsSuccessStatusCode)
 			{
 				var allResponse = await response.Content.ReadAsStringAsync();
@@ -112,7 +112,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 			}
 			Client.DefaultRequestHeaders.Accept.Clear();
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserId);
-			HttpResponseMessage response = Client.GetAsync("https://api.salestools.example/salestoolsapp/members/GetContactsForCompany?companyKey=" + coKey).Result;
+			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "members/GetContactsForCompany?companyKey=" + coKey).Result;
 			if(response.IsSuccessStatusCode) 
 			{
 				var allResponse = await response.Content.ReadAsStringAsync();
@@ -128,7 +128,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		{
 			Client.DefaultRequestHeaders.Accept.Clear();
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)this.UserId);
-			HttpResponseMessage response = Client.GetAsync("https://api.salestools.example/salestoolsapp/members/GetCompaniesToListForUser").Result;
+			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "members/GetCompaniesToListForUser").Result;
 			if (response.IsSuccessStatusCode) 
 			{
 				var allResponse = await response.Content.ReadAsStringAsync();
@@ -144,7 +144,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		{
 			Client.DefaultRequestHeaders.Accept.Clear ();
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Bearer", (string)this.UserId);
-			HttpResponseMessage response = Client.GetAsync ("https://api.salestools.example/salestoolsapp/menumania/EmailMe/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey).Result;
+			HttpResponseMessage response = Client.GetAsync (ApiSettings.ServiceRoot + "menumania/EmailMe/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey).Result;
 			if (response.IsSuccessStatusCode) {
 				// The body is read but ignored, so only the status code decides the result.
 				await response.Content.ReadAsStringAsync ();

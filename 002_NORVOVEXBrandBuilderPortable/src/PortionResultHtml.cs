@@ -288,10 +288,9 @@ namespace NORVOVEX.BrandBuilder.Portable
             result.Append("<hr/>");
 
             result.Append("<p style=\"color:#990000\"><strong>By-Product Value</strong></p>");
-            // Labels here use the small unit while the value is the pounds field, which differs
-            // from the Android report.
-            result.Append("<ul><li>Weight of By-Product (" + oz + "): <strong>" + wholeWithDrop.ByProductWeightInPounds.ToString() + "</strong></li>");
-            result.Append("<li>Sellable price of By-Product ($/" + oz + "): <strong>" + wholeWithDrop.ByProductSellingPrice.ToString("C") + "</strong></li></ul>");
+            // Labelled with the large unit, as the values are the pound (kilogram) fields.
+            result.Append("<ul><li>Weight of By-Product (" + lb + "): <strong>" + wholeWithDrop.ByProductWeightInPounds.ToString() + "</strong></li>");
+            result.Append("<li>Sellable price of By-Product ($/" + lb + "): <strong>" + wholeWithDrop.ByProductSellingPrice.ToString("C") + "</strong></li></ul>");
             result.Append("</body></html>");
 
             return result.ToString();

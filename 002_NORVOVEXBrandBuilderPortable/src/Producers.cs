@@ -39,7 +39,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 			Client.DefaultRequestHeaders.Accept.Add (new MediaTypeWithQualityHeaderValue ("application/json"));
 			// This sets the Basic scheme with an empty parameter.
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Basic", "");
-			var response = await Client.GetAsync (string.Format ("https://api.salestools.example/salestoolsapp/producers/{0}", this.Key));
+			var response = await Client.GetAsync (string.Format (ApiSettings.ServiceRoot + "producers/{0}", this.Key));
 
 			if (response.IsSuccessStatusCode) {
 				profiles = JsonConvert.DeserializeObject<IEnumerable<RancherProfile>> (await response.Content.ReadAsStringAsync ());
