@@ -41,11 +41,12 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             var listView = FindViewById<ListView>(Resource.Id.listView);
             listView.ItemClick += MenuCompanySelected;
             listView.Touch += listViewTouch;
+            FindViewById<ScrollView>(Resource.Id.svMenuManiaMain).Touch += svMenuManiaMainTouch;
 
             flActivityIndicator = FindViewById<FrameLayout>(Resource.Id.flActivityIndicator);
 
             var btnEmailList = FindViewById<Button>(Resource.Id.btnEmailList);
-            btnEmailList.Touch += btnEmailThisListTap;
+            btnEmailList.Click += btnEmailThisListTap;
             locationFinder = new LocationFinder(BaseContext);
             locationFinder.LocationHasBeenFound += HandleLocationHasBeenFound;
 

@@ -36,7 +36,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 
         MenuNeededCompany _company;
 
-        private readonly string _stateTerritory;
+        private string _stateTerritory;
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -136,11 +136,11 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             // "(NONE)" as state code means the territory description is shown instead.
             if (_company.ShipStateCode == "(NONE)")
             {
-                sb.Append(_company.ShipTerritoryDescription);
+                sb.Append(_stateTerritory = _company.ShipTerritoryDescription);
             }
             else
             {
-                sb.Append(_company.ShipStateCode);
+                sb.Append(_stateTerritory = _company.ShipStateCode);
             }
 
             sb.Append(" ");
@@ -189,6 +189,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         private void btnAddressTap(object sender, EventArgs e)
         {
             var addy = _company.DbaName.Replace(" ", "+").Replace("&", "%26");
+            StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("geo:" + _company.Latitude + "," + _company.Longitude + "?q=" + addy)));
         }
 
         private void btnChooseExistingTap(object sender, EventArgs e)

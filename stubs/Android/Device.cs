@@ -109,7 +109,9 @@ namespace Android.App
 					Find<View>(activity, w[1], null).Key(Keycode.Enter);
 					return;
 				case "item":
-					Find<ListView>(activity, w[1], null).Item(int.Parse(w[2]));
+					var list = Find<ListView>(activity, w[1], null);
+					if (int.Parse(w[2]) >= list.Rows.Count) throw new NotOnScreen("no row " + w[2] + " in " + w[1]);
+					list.Item(int.Parse(w[2]));
 					return;
 				case "ok":
 					var dialog = activity?.Dialogs.LastOrDefault();
