@@ -41,6 +41,11 @@ namespace Android.App
 		public Device(Assembly app)
 		{
 			Current = this;
+			// The device's locale, en-US with two decimals as on a phone, which the app's number,
+			// currency, percent and date formats follow.
+			var locale = new CultureInfo("en-US");
+			locale.NumberFormat.NumberDecimalDigits = locale.NumberFormat.PercentDecimalDigits = 2;
+			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = locale;
 			this.app = app;
 			resource = app.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType("Layout") != null);
 			Declared = new HashSet<string>(Xml("AndroidManifest.xml").Descendants("uses-permission").Select(e => (string)e.Attribute(A + "name")));
