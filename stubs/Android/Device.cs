@@ -282,6 +282,7 @@ namespace Android.App
 			public void Pump()
 			{
 				var until = DateTime.UtcNow.AddSeconds(60);
+				var requests = HttpWatch.Started;
 				while (DateTime.UtcNow < until)
 				{
 					while (queue.TryDequeue(out var work))
@@ -289,6 +290,8 @@ namespace Android.App
 						try { work.Item1(work.Item2); }
 						catch (Exception e) { Device.Current.Print("crash: " + e.GetBaseException().GetType().Name + ": " + e.GetBaseException().Message); }
 					}
+					if (HttpWatch.Started == requests && HttpWatch.InFlight == 0)
+						return;
 					if (!posted.WaitOne(HttpWatch.InFlight > 0 ? 1000 : 200) && HttpWatch.InFlight == 0 && queue.IsEmpty)
 						return;
 				}
@@ -298,7 +301,7 @@ namespace Android.App
 		/// <summary>Counts the HTTP requests in flight from the runtime's own diagnostics events.</summary>
 		class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
 		{
-			public static int InFlight;
+			public static int InFlight, Started;
 			static IDisposable subscription;
 
 			public static void Start() => subscription = subscription ?? DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
@@ -310,7 +313,7 @@ namespace Android.App
 
 			public void OnNext(KeyValuePair<string, object> e)
 			{
-				if (e.Key == "System.Net.Http.HttpRequestOut.Start") Interlocked.Increment(ref InFlight);
+				if (e.Key == "System.Net.Http.HttpRequestOut.Start") { Interlocked.Increment(ref InFlight); Interlocked.Increment(ref Started); }
 				if (e.Key == "System.Net.Http.HttpRequestOut.Stop") Interlocked.Decrement(ref InFlight);
 			}
 
