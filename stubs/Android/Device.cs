@@ -5,7 +5,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics;
+using System.Diagnostics.Tracing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -298,27 +298,24 @@ namespace Android.App
 			}
 		}
 
-		/// <summary>Counts the HTTP requests in flight from the runtime's own diagnostics events.</summary>
-		class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+		/// <summary>Counts the HTTP requests in flight from the runtime's own "System.Net.Http" events.</summary>
+		class HttpWatch : EventListener
 		{
 			public static int InFlight, Started;
-			static IDisposable subscription;
+			static HttpWatch watch;
 
-			public static void Start() => subscription = subscription ?? DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
+			public static void Start() => watch = watch ?? new HttpWatch();
 
-			public void OnNext(DiagnosticListener listener)
+			protected override void OnEventSourceCreated(EventSource source)
 			{
-				if (listener.Name == "HttpHandlerDiagnosticListener") listener.Subscribe(this);
+				if (source.Name == "System.Net.Http") EnableEvents(source, EventLevel.Informational);
 			}
 
-			public void OnNext(KeyValuePair<string, object> e)
+			protected override void OnEventWritten(EventWrittenEventArgs e)
 			{
-				if (e.Key == "System.Net.Http.HttpRequestOut.Start") { Interlocked.Increment(ref InFlight); Interlocked.Increment(ref Started); }
-				if (e.Key == "System.Net.Http.HttpRequestOut.Stop") Interlocked.Decrement(ref InFlight);
+				if (e.EventName == "RequestStart") { Interlocked.Increment(ref InFlight); Interlocked.Increment(ref Started); }
+				if (e.EventName == "RequestStop") Interlocked.Decrement(ref InFlight);
 			}
-
-			public void OnCompleted() { }
-			public void OnError(Exception error) { }
 		}
 	}
 }

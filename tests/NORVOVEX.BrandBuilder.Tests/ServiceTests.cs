@@ -8,7 +8,7 @@ namespace NORVOVEX.BrandBuilder.Tests
 {
 	public class ServiceTests
 	{
-		const string Dana = "dana.reyes@frontrange.example";
+		const string Dana = "dana.reyes@frontrange.test";
 
 		public ServiceTests() { Service.Start(); }
 
@@ -18,7 +18,7 @@ namespace NORVOVEX.BrandBuilder.Tests
 		[Fact]
 		public async Task AccountRegistersLogsInAndReadsTheMember()
 		{
-			var email = "new." + Guid.NewGuid().ToString("N") + "@steakhouse.example";
+			var email = "new." + Guid.NewGuid().ToString("N") + "@steakhouse.test";
 			var registered = await new Members("Ana Diaz", "Chef", "Ember - Denver", "Sam Ortiz", "555-010-0100", email, "secret1").Register();
 			Assert.StartsWith("\"ey", registered);
 			Assert.Equal("Email already used", await new Members("Ana Diaz", "Chef", "Ember - Denver", "Sam Ortiz", "555-010-0100", email, "other1").Register());
@@ -46,11 +46,11 @@ namespace NORVOVEX.BrandBuilder.Tests
 		[Fact]
 		public async Task SpecialistAnswersComeFromTheData()
 		{
-			var sam = await Token("sam.ortiz@norvovex.example", "special123");
+			var sam = await Token("sam.ortiz@norvovex.test", "special123");
 			Assert.True(await new Members(0, sam).GetIsUserSpecialist());
 			Assert.False(await new Members(0, await Token(Dana, "steaks123")).GetIsUserSpecialist());
 
-			Assert.Equal("\"sam.ortiz@norvovex.example;pat.kim@norvovex.example\"", await new Members(7001, sam).GetSpecialistEmail());
+			Assert.Equal("\"sam.ortiz@norvovex.test;pat.kim@norvovex.test\"", await new Members(7001, sam).GetSpecialistEmail());
 
 			var info = await new Members(0, sam).GetUserInfo(102);
 			Assert.Equal("Uma Novak", info.FullName);
@@ -76,8 +76,8 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.NotEqual(DateTime.MinValue, menus[2].MenuReceivedDate);
 
 			Assert.Equal("Wacker Prime", (await new MenuMania(39.74, -104.99, jwt, 5002).GetMenusNeededCompanies()).Single().DbaName);
-			Assert.Equal(-1, (await new MenuMania(39.74, -104.99, await Token("uma.novak@frontrange.example", "verify123")).GetMenusNeededCompanies()).Single().CoKey);
-			Assert.Equal(-2, (await new MenuMania(39.74, -104.99, await Token("lee.park@newaccount.example", "pending123")).GetMenusNeededCompanies()).Single().CoKey);
+			Assert.Equal(-1, (await new MenuMania(39.74, -104.99, await Token("uma.novak@frontrange.test", "verify123")).GetMenusNeededCompanies()).Single().CoKey);
+			Assert.Equal(-2, (await new MenuMania(39.74, -104.99, await Token("lee.park@newaccount.test", "pending123")).GetMenusNeededCompanies()).Single().CoKey);
 			Assert.Empty(await new MenuMania(39.74, -104.99, "not-a-token").GetMenusNeededCompanies());
 		}
 
