@@ -165,7 +165,7 @@ namespace Android.App
 				below?.Step("OnStop");
 				return;
 			}
-			var existing = Label(intent.Component) != null && intent.Component.GetCustomAttribute<ActivityAttribute>().LaunchMode == LaunchMode.SingleInstance
+			var existing = intent.Component.GetCustomAttribute<ActivityAttribute>()?.LaunchMode == LaunchMode.SingleInstance
 				? screens.OfType<Activity>().FirstOrDefault(s => s.GetType() == intent.Component) : null;
 			if (existing != null && existing == below)
 				return;
