@@ -81,7 +81,7 @@ namespace Android.App
 		public void StartActivity(Intent intent) => Device.Current.Start(this, intent, null);
 		public void StartActivityForResult(Intent intent, int requestCode) => Device.Current.Start(this, intent, requestCode);
 
-		public void RunOnUiThread(Action action) => action();
+		public void RunOnUiThread(Action action) => Device.Current.OnUiThread(action);
 
 		public string GetString(int resId) => Device.Current.String(resId);
 

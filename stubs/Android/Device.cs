@@ -152,6 +152,12 @@ namespace Android.App
 
 		internal void Post(Action action) => ui.Post(_ => action(), null);
 
+		internal void OnUiThread(Action action)
+		{
+			if (SynchronizationContext.Current == ui) action();
+			else Post(action);
+		}
+
 		internal void Start(Activity from, Intent intent, int? requestCode) => Post(() => Open(from, intent, requestCode));
 
 		void Open(Activity from, Intent intent, int? requestCode)
