@@ -60,12 +60,16 @@ namespace NORVOVEX.BrandBuilder.Tests
 			process = Process.Start(info);
 			process.OutputDataReceived += (s, e) =>
 			{
+				if (e.Data == null) return;
 				lock (Output) Output.Add(e.Data);
-				if (e.Data?.Contains("Now listening") == true) started.Set();
+				if (e.Data.Contains("Now listening")) started.Set();
 			};
 			process.BeginOutputReadLine();
 			Assert.True(started.Wait(TimeSpan.FromSeconds(60)), "the service stand-in did not start");
 		}
+
+		/// <summary>Whether the service printed the line within a few seconds.</summary>
+		public static bool Printed(string line) => SpinWait.SpinUntil(() => { lock (Output) return Output.Contains(line); }, TimeSpan.FromSeconds(5));
 
 		public static void Stop()
 		{

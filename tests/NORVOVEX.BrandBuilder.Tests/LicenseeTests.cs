@@ -81,9 +81,10 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.Contains("row 4:\n      TextView tvName \"+ Unlisted Restaurant\"", shown);
 			Assert.Contains("FrameLayout flActivityIndicator gone", shown);
 
+			lock (Service.Output) Service.Output.Clear();
 			var sent = phone.Do("tap btnEmailList");
 			Assert.Single(Regex.Matches(sent, "dialog: Success"));
-			lock (Service.Output) Assert.Contains(Service.Output, l => l.StartsWith("mail to " + Dana));
+			Assert.True(Service.Printed("mail to " + Dana + ": menus needed: Larimer Chophouse; Aurora Steak & Ale; Bow River Grill"));
 		}
 
 		[Fact]

@@ -86,8 +86,7 @@ namespace NORVOVEX.BrandBuilder.Tests
 		{
 			var jwt = await Token(Dana, "steaks123");
 			Assert.True(await new MenuMania(39.74, -104.99, jwt, 0).EmailMenusNeededList());
-			lock (Service.Output)
-				Assert.Contains(Service.Output, l => l == "mail to " + Dana + ": menus needed: Larimer Chophouse; Aurora Steak & Ale; Bow River Grill");
+			Assert.True(Service.Printed("mail to " + Dana + ": menus needed: Larimer Chophouse; Aurora Steak & Ale; Bow River Grill"));
 			Assert.False(await new MenuMania(39.74, -104.99, "not-a-token", 0).EmailMenusNeededList());
 
 			Assert.Equal(5001, (await new MenuMania(jwt).GetCompaniesToListForUser()).Single().CoKey);
