@@ -43,22 +43,6 @@ namespace Android.App
 		protected internal virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
 		public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
 
-		internal void Step(string name)
-		{
-			switch (name)
-			{
-				case "OnCreate": OnCreate(null); break;
-				case "OnStart": OnStart(); break;
-				case "OnRestart": OnRestart(); break;
-				case "OnResume": OnResume(); break;
-				case "OnPause": OnPause(); break;
-				case "OnStop": OnStop(); break;
-				case "OnDestroy": OnDestroy(); break;
-			}
-		}
-
-		internal void Result(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
-
 		/// <summary>Builds the views; like Android, the first EditText takes the focus.</summary>
 		public void SetContentView(int layoutResId)
 		{

@@ -78,7 +78,7 @@ namespace Android.App
 			SynchronizationContext.SetSynchronizationContext(ui);
 			try
 			{
-				ui.Post(_ => action(), null);
+				Post(action);
 				ui.Pump();
 			}
 			finally
@@ -167,8 +167,8 @@ namespace Android.App
 			{
 				Print("outside app: " + intent);
 				screens.Add(new Outside { Caller = from, Intent = intent, RequestCode = requestCode });
-				below?.Step("OnPause");
-				below?.Step("OnStop");
+				below?.OnPause();
+				below?.OnStop();
 				return;
 			}
 			var existing = intent.Component.GetCustomAttribute<ActivityAttribute>()?.LaunchMode == LaunchMode.SingleInstance
@@ -176,25 +176,25 @@ namespace Android.App
 			if (existing != null && existing == below)
 				return;
 			Print("screen: " + Label(intent.Component));
-			below?.Step("OnPause");
+			below?.OnPause();
 			if (existing != null)
 			{
 				screens.Remove(existing);
 				screens.Add(existing);
-				existing.Step("OnRestart");
-				existing.Step("OnStart");
-				existing.Step("OnResume");
+				existing.OnRestart();
+				existing.OnStart();
+				existing.OnResume();
 			}
 			else
 			{
 				var activity = (Activity)Activator.CreateInstance(intent.Component);
 				activity.Intent = intent;
 				screens.Add(activity);
-				activity.Step("OnCreate");
-				activity.Step("OnStart");
-				activity.Step("OnResume");
+				activity.OnCreate(null);
+				activity.OnStart();
+				activity.OnResume();
 			}
-			below?.Step("OnStop");
+			below?.OnStop();
 		}
 
 		void Back(Result result, Intent data)
@@ -206,20 +206,20 @@ namespace Android.App
 			if (top is Outside o)
 			{
 				Print((below == null ? "closed" : "back to " + Label(below.GetType())) + " from the outside app");
-				below?.Step("OnRestart");
-				below?.Step("OnStart");
-				if (o.RequestCode != null) o.Caller?.Result(o.RequestCode.Value, result, data);
-				below?.Step("OnResume");
+				below?.OnRestart();
+				below?.OnStart();
+				if (o.RequestCode != null) o.Caller?.OnActivityResult(o.RequestCode.Value, result, data);
+				below?.OnResume();
 				return;
 			}
 			var activity = (Activity)top;
 			Print(below == null ? "app closed" : "back to " + Label(below.GetType()));
-			activity.Step("OnPause");
-			below?.Step("OnRestart");
-			below?.Step("OnStart");
-			below?.Step("OnResume");
-			activity.Step("OnStop");
-			activity.Step("OnDestroy");
+			activity.OnPause();
+			below?.OnRestart();
+			below?.OnStart();
+			below?.OnResume();
+			activity.OnStop();
+			activity.OnDestroy();
 		}
 
 		static string Label(Type t) => t.GetCustomAttribute<ActivityAttribute>()?.Label;
