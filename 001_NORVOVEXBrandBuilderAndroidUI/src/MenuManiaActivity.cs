@@ -15,8 +15,8 @@ using NORVOVEX.BrandBuilder.Portable;
 namespace NORVOVEX.BrandBuilder.AndroidUI
 {
     /// <summary>
-    /// SingleInstance keeps one copy of this screen, so returning to it reuses the existing list
-    /// instead of starting a new lookup.
+    /// SingleInstance keeps one copy of this screen, so returning to it reuses a list already
+    /// retrieved instead of starting a new lookup.
     /// </summary>
     [Activity(Label = "Menus Needed", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait, LaunchMode = Android.Content.PM.LaunchMode.SingleInstance)]
     public class MenuManiaActivity : Activity
@@ -26,7 +26,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         private Android.Views.Animations.AlphaAnimation inAnimation;
         private Android.Views.Animations.AlphaAnimation outAnimation;
         /// <summary>
-        /// Set once a list has been fetched.
+        /// Set once a list has been fetched; until then OnResume looks for the location again.
         /// </summary>
         private bool _isListRetrieved;
 
@@ -56,8 +56,6 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             flActivityIndicator.Animation = inAnimation;
 
             flActivityIndicator.Visibility = ViewStates.Visible;
-
-            FindLocation();
 
         }
 
@@ -317,8 +315,8 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         {
             base.OnStop();
             Flurry.Analytics.FlurryAgent.OnEndSession(this);
-            // The finder stops when the screen is no longer visible; it restarts only through
-            // FindLocation, which runs in OnCreate.
+            // The finder stops when the screen is no longer visible; it restarts through
+            // FindLocation, which OnResume calls until a list has been retrieved.
             locationFinder.StopLocationFinder();
         }
 
@@ -341,6 +339,8 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 
                 Flurry.Analytics.FlurryAgent.LogEvent("Viewed: Menu Mania");
              
+                if (!_isListRetrieved)
+                    FindLocation();
             }
 
         }

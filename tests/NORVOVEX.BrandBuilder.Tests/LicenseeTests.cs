@@ -18,12 +18,9 @@ namespace NORVOVEX.BrandBuilder.Tests
 			return phone;
 		}
 
-		/// <summary>
-		/// Logs in and opens Menus Needed anew: the one left behind the login stopped its location
-		/// finder and starts it again only when it is created.
-		/// </summary>
+		/// <summary>Logs in, then returns to the Menus Needed screen left behind the login.</summary>
 		static string MenusNeeded(Phone phone, string email, string password) =>
-			phone.Do("type etEmailAddress " + email, "type etPassword " + password, "tap btnLogin", "tap btnMenusNeeded", "back", "tap btnMenusNeeded");
+			phone.Do("type etEmailAddress " + email, "type etPassword " + password, "tap btnLogin", "tap btnMenusNeeded");
 
 		static ISharedPreferences Preferences(Phone phone) => phone.Device.Top.GetSharedPreferences("BrandBuilder", FileCreationMode.Private);
 
@@ -65,10 +62,8 @@ namespace NORVOVEX.BrandBuilder.Tests
 			var email = "ana." + System.Guid.NewGuid().ToString("N").Substring(0, 8) + "@steakhouse.test";
 			var registered = phone.Do(new[] { "ok" }.Concat(Form("Ana Diaz", "555.010.0100", email)).ToArray());
 			Assert.Contains("screen: Menus Needed", registered);
+			Assert.Contains("dialog: Verify Email Address", registered);
 			Assert.Equal(36, StoredUserId.GetStoredUserIdFromDevice(phone.Device.Top).Length);
-
-			Assert.Contains("screen: Brand Builder", phone.Do("back"));
-			Assert.Contains("dialog: Verify Email Address", phone.Do("tap btnBrandAssurance", "tap btnMenusNeeded"));
 		}
 
 		[Fact]
@@ -98,6 +93,15 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.Contains("dialog: No menus needed", empty);
 			Assert.Contains("TextView tvName \"+ Submit Unlisted Menu\"", empty);
 			Assert.Contains("Button btnEmailList \"Email This List\" invisible", empty);
+		}
+
+		[Fact]
+		public void MenusNeededLooksOnceThenReusesItsList()
+		{
+			var phone = AtLogin();
+			Assert.Single(Regex.Matches(MenusNeeded(phone, "stacy.lund@norvovex.test", "staff12345"), "dialog: No menus needed"));
+			Assert.DoesNotContain("dialog:", phone.Do("ok", "item listView 0", "back"));
+			Assert.Single(Regex.Matches(phone.Do("back", "tap btnMenusNeeded"), "dialog: No menus needed"));
 		}
 
 		[Fact]
