@@ -115,6 +115,9 @@ namespace NORVOVEX.BrandBuilder.Tests
 		{
 			var phone = new Phone();
 			phone.Do("tap btnPortionCalculator");
+			string Unit(string field) => System.Text.RegularExpressions.Regex.Match(phone.Do("show"), field + " .*\n +TextView \\w+ \"(.*)\"").Groups[1].Value;
+			Assert.Equal("/lb", Unit("edtWholeSubPrimalCostPerPound"));
+			Assert.Equal("lb", Unit("edtByProductWeight"));
 			phone.Do(Inputs("Ribeye", "4", "30", "8", "12", "9", "36", "16", "0", "0"));
 			phone.Do("tap btnCalculateInputsAndCosts");
 			Assert.Equal("$10.67/lbs.", phone.Text("lbResultCompleteCalcs"));
@@ -144,6 +147,8 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.Equal("113", phone.Text("edtMenuPortionSizeInOunces"));
 			Assert.Equal("35.27", phone.Text("edtTruePortionSize"));
 			Assert.Equal("g", phone.Text("lblTruePortionOunces"));
+			Assert.Equal("/kg", Unit("edtWholeSubPrimalCostPerPound"));
+			Assert.Equal("kg", Unit("edtByProductWeight"));
 			Assert.Equal("", phone.Text("lbResultCompleteCalcs"));
 
 			phone.Do(Inputs("Ribeye", "250", "30", "24", "5", "4", "16", "40", "0", "0"));
