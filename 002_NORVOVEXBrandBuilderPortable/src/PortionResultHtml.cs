@@ -83,13 +83,12 @@ namespace NORVOVEX.BrandBuilder.Portable
                 + ") Portion Cut</b></p>");
             result.Append("<p>Total By-Product Profit (Whole Subprimal end-to-end)<br><b>" +
                 wholeWithDrop.CalculateTotalByProductValue().ToString("C") + " (");
-            // When by-product weight is 0, these divisions produce NaN (0/0), which the currency
-            // format prints as text rather than a number.
-            result.Append((wholeWithDrop.CalculateTotalByProductValue() / wholeWithDrop.ByProductWeightInPounds).ToString("C") +
+            // With no by-product weight, the prices per unit are $0.00 rather than 0/0.
+            result.Append((wholeWithDrop.ByProductWeightInPounds > 0 ? wholeWithDrop.CalculateTotalByProductValue() / wholeWithDrop.ByProductWeightInPounds : 0).ToString("C") +
                 "/" + lb + " or ");
             // Spreads the by-product value across small units. For example, $20 over 2 lb × 16
             // gives $0.63/oz.
-            result.Append((wholeWithDrop.CalculateTotalByProductValue() / (wholeWithDrop.ByProductWeightInPounds * unit)).ToString("C") +
+            result.Append((wholeWithDrop.ByProductWeightInPounds > 0 ? wholeWithDrop.CalculateTotalByProductValue() / (wholeWithDrop.ByProductWeightInPounds * unit) : 0).ToString("C") +
                 "/" + oz + ")</b></p>");
             result.Append("<p>True Portion Size<br><b>");
             result.Append((unitType == 0 ? whole.CalculateTruePortionSizeInOunces().ToString("F1") :
@@ -236,15 +235,15 @@ namespace NORVOVEX.BrandBuilder.Portable
 
             result.Append("<tr><td style=\"font-weight: bold; border: 1px solid #cccccc; background-color:white; text-align:left\">Total By-Product Profit</td>");
             result.Append("<td style=\"font-weight: bold; border: 1px solid #cccccc; background-color:white\">" + wholeWithDrop.CalculateTotalByProductValue().ToString("C") + "<br />");
-            // Zero by-product weight makes this 0/0, which gives NaN in the output.
-            result.Append((wholeWithDrop.CalculateTotalByProductValue() / wholeWithDrop.ByProductWeightInPounds).ToString("C") + "/" + lb + "<br />");
-            result.Append((wholeWithDrop.CalculateTotalByProductValue() / (wholeWithDrop.ByProductWeightInPounds * unit)).ToString("C") + "/" + oz + "</td>");
+            // With no by-product weight, the prices per unit are $0.00 rather than 0/0.
+            result.Append((wholeWithDrop.ByProductWeightInPounds > 0 ? wholeWithDrop.CalculateTotalByProductValue() / wholeWithDrop.ByProductWeightInPounds : 0).ToString("C") + "/" + lb + "<br />");
+            result.Append((wholeWithDrop.ByProductWeightInPounds > 0 ? wholeWithDrop.CalculateTotalByProductValue() / (wholeWithDrop.ByProductWeightInPounds * unit) : 0).ToString("C") + "/" + oz + "</td>");
             result.Append("<td style=\"border: 1px solid #cccccc; background-color:#ffffcc\"></td></tr>");
 
             result.Append("<tr><td style=\"font-weight: bold; border: 1px solid #cccccc; background-color:white; text-align:left\">True Portion Size</td>");
             result.Append("<td style=\"font-weight: bold; border: 1px solid #cccccc; background-color:white\">" + (unitType == 0 ? whole.CalculateTruePortionSizeInOunces().ToString("F1") : whole.CalculateTruePortionSizeInGrams().ToString("F1")) + " " + oz + "</td>");
-            // The portion-cut cell always uses the ounce value, whatever unitType says.
-            result.Append("<td style=\"font-weight: bold; border: 1px solid #cccccc; background-color:#ffffcc\">" + whole.PortionSizeInOunces.ToString("F1") + " " + oz + "</td></tr>");
+            // The portion-cut cell uses the ounce or gram value, as unitType says.
+            result.Append("<td style=\"font-weight: bold; border: 1px solid #cccccc; background-color:#ffffcc\">" + (unitType == 0 ? whole.PortionSizeInOunces : whole.PortionSizeInGrams).ToString("F1") + " " + oz + "</td></tr>");
 
 
             result.Append("<tr><td style=\"font-weight: bold; border: 1px solid #cccccc; background-color:white; text-align:left\">True product cost of sellable product (including by-products if applicable)</td>");
@@ -271,8 +270,8 @@ namespace NORVOVEX.BrandBuilder.Portable
             // Inputs
             result.Append("<p style=\"color:#990000\"><strong>Calculation Inputs:</strong></p>");
             result.Append("<ul><li>Menu beef cut (e.g.: strip steak, ribeye, filet mignon, etc.): <strong>" + whole.MenuCutName + "</strong></li>");
-            // The printed figure is always the ounce field, even when the label says g.
-            result.Append("<li>Menu portion size (" + oz + "): <strong>" + whole.PortionSizeInOunces.ToString() + "</strong></li>");
+            // The printed figure is the ounce or gram field, as the label says.
+            result.Append("<li>Menu portion size (" + oz + "): <strong>" + (unitType == 0 ? whole.PortionSizeInOunces : whole.PortionSizeInGrams).ToString() + "</strong></li>");
             result.Append("<li>Menu selling price per plated entree ($): <strong>" + whole.PlatedEntreeSellingPrice.ToString("C") + "</strong></li></ul>");
             result.Append("<hr/>");
 

@@ -127,6 +127,8 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.Contains("Weight of By-Product (kg): <strong>0</strong>", metric);
 			Assert.Contains("$2.67/plate</span><br />8.89%", metric);
 			Assert.Contains("9000.00 g", metric);
+			Assert.Contains("#ffffcc\">250.0 g</td></tr>", metric);
+			Assert.Contains("Menu portion size (g): <strong>250</strong>", metric);
 		}
 	}
 }
