@@ -40,10 +40,10 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 			var imgMarblingImage = FindViewById<ImageView> (Resource.Id.imgMarblingImage);
 
 			if (rbLightMarbling.Checked) {
-				imgMarblingImage.SetImageResource (Resource.Mipmap.marbling04);
+				imgMarblingImage.SetImageResource (Resource.Mipmap.marbling01);
 			}
 			if (rbAverageMarbling.Checked) {
-				imgMarblingImage.SetImageResource (Resource.Mipmap.marbling03);
+				imgMarblingImage.SetImageResource (Resource.Mipmap.marbling02);
 			}
 			if (rbSlightlyAbundantMarbling.Checked) {
 				imgMarblingImage.SetImageResource (Resource.Mipmap.marbling04);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using Android.App;
 using Android.Content;
@@ -175,11 +176,12 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 
 			// Before parsing, every character except digits and '.' is removed, so "$1,250.50"
 			// becomes 1250.50 and a minus sign is dropped, which means inputs are never negative.
-			// The plate count also drops '.', so "1,200.5" parses as 12005.
+			// The '.' left is the decimal point whatever the device's culture. The plate count also
+			// drops '.', so "1,200.5" parses as 12005.
 			if (txtMenuPrice.Text.Length > 0 && 
-				Double.TryParse (System.Text.RegularExpressions.Regex.Replace (txtMenuPrice.Text, @"[^.0-9]", string.Empty), out menuPrice) && 
+				Double.TryParse (System.Text.RegularExpressions.Regex.Replace (txtMenuPrice.Text, @"[^.0-9]", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out menuPrice) && 
 				txtNORVOVEXCostOfProduct.Text.Length > 0 && 
-				Double.TryParse (System.Text.RegularExpressions.Regex.Replace (txtNORVOVEXCostOfProduct.Text, @"[^.0-9]", string.Empty), out norvovexCostOfProduct) && 
+				Double.TryParse (System.Text.RegularExpressions.Regex.Replace (txtNORVOVEXCostOfProduct.Text, @"[^.0-9]", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out norvovexCostOfProduct) && 
 				txtTotalPlates.Text.Length > 0 && 
 				Int32.TryParse (System.Text.RegularExpressions.Regex.Replace (txtTotalPlates.Text, @"[^0-9]", string.Empty), out totalPlates)) {
 				var dollarsAndSense = new DollarsAndSense (norvovexCostOfProduct, totalPlates, menuPrice, selectCutIsChoice);

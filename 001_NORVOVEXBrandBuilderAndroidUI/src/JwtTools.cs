@@ -6,12 +6,11 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
     public static class JwtTools
     {
         /// <summary>
-        /// The member's GUID from the token's "UserId" claim. The token may carry the spaces that
-        /// the screens leave where its quotes were.
+        /// The member's GUID from the token's "UserId" claim.
         /// </summary>
         public static string ExtractGuidFromToken(string token)
         {
-            return new JwtSecurityTokenHandler().ReadJwtToken(token.Trim()).Claims.First(c => c.Type == "UserId").Value;
+            return new JwtSecurityTokenHandler().ReadJwtToken(token).Claims.First(c => c.Type == "UserId").Value;
         }
     }
 }

@@ -253,14 +253,16 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         }
 
         /// <summary>
-        /// The finder starts on every resume and stops on every pause, so it runs only while the
-        /// screen is in the foreground. Each fix can trigger another region load.
+        /// Once the location permission is granted, the finder starts on every resume and stops on
+        /// every pause, so it runs only while the screen is in the foreground. Only a fix that
+        /// comes before any region's producers are loaded picks the region.
         /// </summary>
         protected override void OnResume ()
         {
             base.OnResume ();
             FlurryAgent.LogEvent("Viewed: Sales Objections-Local Connections");
-            _locationFinder.StartLocationFinder ();
+            if (CheckSelfPermission(Android.Manifest.Permission.AccessFineLocation) == Permission.Granted)
+                _locationFinder.StartLocationFinder ();
         }
 
         protected override void OnPause ()
@@ -281,14 +283,15 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 		}
 
         /// <summary>
-        /// A null state is ignored. Otherwise the state must be a key in
+        /// A null state, or any fix once a region's producers are loaded, is ignored, so the
+        /// region the user picked stays. Otherwise the state must be a key in
         /// RegionDictionary.StateByRegion, because First throws when no key matches.
         /// </summary>
         void HandleLocationHasBeenFound(object sender, System.EventArgs args)
         {
             var stateAbbreviation = _locationFinder.CurrentStateAbbreviation;
 
-            if (stateAbbreviation == null) {
+            if (stateAbbreviation == null || RancherProfiles != null) {
                 return;
             }
 

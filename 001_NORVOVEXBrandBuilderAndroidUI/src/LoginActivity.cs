@@ -74,9 +74,9 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             try
             {
                 string token = await new Members(etEmailAddress.Text.Trim(), etPassword.Text.Trim()).Login();
-                // Quote characters become spaces rather than being removed, so a quoted token
-                // keeps a leading and trailing space and is never empty here.
-                token = token.Replace('"', ' ');
+                // Quote characters become spaces and are trimmed off, so a quoted token is stored
+                // bare and a quoted empty reply counts as a failed login.
+                token = token.Replace('"', ' ').Trim();
                 if (!string.IsNullOrEmpty(token))
                 {
                     // The JWT and UserId keys written here are the ones read back by the menu

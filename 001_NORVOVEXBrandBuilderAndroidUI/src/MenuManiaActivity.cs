@@ -59,11 +59,11 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 
         }
 
-        private void btnEmailThisListTap(object sender, EventArgs e)
+        private async void btnEmailThisListTap(object sender, EventArgs e)
         {
-            // Result blocks the UI thread until the email request finishes; the success alert
+            // The email request is awaited, so the UI thread stays free; the success alert
             // appears only when the service reports true.
-            if (SendEmail().Result)
+            if (await SendEmail())
             {
                 AlertDialog.Builder alert = new AlertDialog.Builder(this);
                 alert.SetPositiveButton("OK",
@@ -116,8 +116,8 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             if (CheckSelfPermission(Android.Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Denied)
             {
                 // Request code 200 routes the answer back through OnRequestPermissionsResult,
-                // which calls FindLocation again; a second denial requests permission again rather
-                // than starting the finder.
+                // which calls FindLocation again once permission is granted and closes the screen
+                // when it is denied.
                 RequestPermissions(permissions, 200);
             }
             else
@@ -131,7 +131,12 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         {
             if (requestCode == 200)
             {
-                FindLocation();
+                // The list needs the location, so a denial closes the screen; asking again would
+                // loop, because the permission dialog pauses and resumes this screen.
+                if (Array.TrueForAll(grantResults, r => r == Android.Content.PM.Permission.Granted))
+                    FindLocation();
+                else
+                    Finish();
 
             }
             else

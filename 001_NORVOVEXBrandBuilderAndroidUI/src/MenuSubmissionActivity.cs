@@ -15,7 +15,7 @@ using System.Text;
 
 namespace NORVOVEX.BrandBuilder.AndroidUI
 {
-    [Activity(Label = "Menu Submission", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait, LaunchMode = Android.Content.PM.LaunchMode.SingleInstance)]
+    [Activity(Label = "Menu Submission", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait, LaunchMode = Android.Content.PM.LaunchMode.SingleTop)]
     public class MenuSubmissionActivity : Activity
     {
         TextView tvName;
@@ -90,8 +90,8 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             {
                 var settings = ApplicationContext.GetSharedPreferences("BrandBuilder", FileCreationMode.Private);
                 var JWT = settings.GetString("JWT", null);
-                // Blocks OnCreate on a network call; any failure leaves _specialistEmailAddress
-                // null, and the email then goes without a CC.
+                // Runs while the screen opens; any failure leaves _specialistEmailAddress null,
+                // and the email then goes without a CC.
                 GetSpecialistEmailAddress(_company.CoKey, JWT);
 
 
@@ -153,13 +153,13 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 
         }
 
-        private void GetSpecialistEmailAddress(int coKey, string userId)
+        private async void GetSpecialistEmailAddress(int coKey, string userId)
         {
             try
             {
                 // The value may hold several addresses separated by ';', which OnActivityResult
                 // splits into CC entries.
-                string emailAddresses = new Members(coKey, userId).GetSpecialistEmail().Result;
+                string emailAddresses = await new Members(coKey, userId).GetSpecialistEmail();
                 _specialistEmailAddress = emailAddresses;
             }
             catch (Exception)
@@ -217,8 +217,8 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                || CheckSelfPermission(Android.Manifest.Permission.ReadExternalStorage) == Android.Content.PM.Permission.Denied
                 || CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) == Android.Content.PM.Permission.Denied)
             {               
-                // Request code 100 makes OnRequestPermissionsResult call TakePicture again after
-                // the user answers.
+                // Request code 100 makes OnRequestPermissionsResult call TakePicture again once
+                // the user grants every permission.
                 RequestPermissions(permissions, 100);
             }
             else
@@ -245,7 +245,8 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             if (requestCode == 100)
             {
                
-                TakePicture();
+                if (Array.TrueForAll(grantResults, r => r == Android.Content.PM.Permission.Granted))
+                    TakePicture();
         
             }
             else
@@ -313,7 +314,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                
                 intent.PutExtra(Intent.ExtraStream, _photoUri);
                 var mediaScanIntent = new Intent(Intent.ActionMediaScannerScanFile);
-                mediaScanIntent.SetData(_photoUri);
+                mediaScanIntent.SetData(Android.Net.Uri.FromFile(_file));
                 SendBroadcast(mediaScanIntent);
 
                 StartActivityForResult(Intent.CreateChooser(intent, "Email menu with:"), EmailId);

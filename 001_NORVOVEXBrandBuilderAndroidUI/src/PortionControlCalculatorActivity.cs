@@ -75,6 +75,12 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             var edtByProductWeight = FindViewById<EditText>(Resource.Id.edtByProductWeight);
             var edtPortionCutSteakCost = FindViewById<EditText>(Resource.Id.edtTruePortionSize);
 
+            // A tap on the units already shown changes nothing, so no value is converted twice.
+            if (lblPerLb.Text == (chk.Checked ? "kg" : "lb"))
+            {
+                return;
+            }
+
             if (chk.Checked)
             {
                 lblOz.Text = "g";
@@ -90,8 +96,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                 double d;
                 // Switching to metric: weights in pounds are multiplied by 0.45359237 to get
                 // kilograms, so a 10 lb starting weight becomes 4.54 kg. Every field is rewritten
-                // in place, so each radio click converts the current text again; a second click on
-                // the already selected button converts the values a second time.
+                // in place.
                 edtYieldLoss.Text = ((Double.TryParse(edtYieldLoss.Text, out d) ? d : 0) * 0.45359237).ToString("F2");
                 // Portion size goes from ounces to grams at 28.3495 g per ounce and is rounded to
                 // whole grams, so 8 oz becomes 227 g.
@@ -123,10 +128,9 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                 // written back as 0.00, so an empty or non-numeric field becomes a zero after a
                 // unit switch.
                 edtYieldLoss.Text = ((Double.TryParse(edtYieldLoss.Text, out d) ? d : 0) / 0.45359237).ToString("F2");
-                // Because the gram value was rounded and this result is also rounded to a whole
-                // number, going back and forth can shift the portion: 227 g / 28.3495 = 8.007,
-                // shown as 8, but a 10.5 oz entry becomes 298 g and then comes back as 11 oz.
-                edtMenuPortion.Text = ((Double.TryParse(edtMenuPortion.Text, out d) ? d : 0) / 28.3495).ToString("F0");
+                // The gram value was rounded, so this result keeps one decimal: 227 g / 28.3495 =
+                // 8.007, shown as 8.0, and a 10.5 oz entry becomes 298 g and comes back as 10.5 oz.
+                edtMenuPortion.Text = ((Double.TryParse(edtMenuPortion.Text, out d) ? d : 0) / 28.3495).ToString("F1");
                 edtStartingWeight.Text = ((Double.TryParse(edtStartingWeight.Text, out d) ? d : 0) / 0.45359237).ToString("F2");
                 edtMoneyPerPound.Text = ((Double.TryParse(edtMoneyPerPound.Text, out d) ? d : 0) * 0.45359237).ToString("F2");
                 edtByProductPrice.Text = ((Double.TryParse(edtByProductPrice.Text, out d) ? d : 0) * 0.45359237).ToString("F2");

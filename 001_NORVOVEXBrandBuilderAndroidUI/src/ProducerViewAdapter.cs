@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -19,6 +20,10 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         List<NORVOVEX.BrandBuilder.Portable.RancherProfile> items;
         Activity context;
         Android.Views.View.IOnClickListener myListener;
+        /// <summary>
+        /// Each thumbnail is downloaded once for this list, whatever the number of redraws.
+        /// </summary>
+        Dictionary<string, Task<Bitmap>> thumbnails = new Dictionary<string, Task<Bitmap>>();
         public ProducerViewAdapter(Activity context, List<NORVOVEX.BrandBuilder.Portable.RancherProfile> items, Android.Views.View.IOnClickListener myListener) : base()
         {
             this.context = context;
@@ -44,18 +49,27 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             var item = items[position];
             View view = convertView;
 
-            // A recycled row keeps its old image when the new item has no thumbnail, because the
-            // image is only set inside the check below.
             if (view == null) // no view to re-use, create new
                 view = context.LayoutInflater.Inflate(Resource.Layout.ProducerListView, null);
 
+            // A recycled row's old image is cleared first, so an item without a thumbnail shows
+            // none.
+            view.FindViewById<ImageView>(Resource.Id.imCattle).SetImageBitmap(null);
             if (!string.IsNullOrEmpty(item.ThumbLocation))
             {
                 // Thumbnail names are rewritten from "-car" to "-alt" under /producers/alt/. The
-                // download runs synchronously inside GetView, once for each row drawn.
-                Bitmap bitmap = GetImageBitmapFromUrl("http://www.brandsite.example/producers/alt/" + item.ThumbLocation.Replace("-car", "-alt"));
-                view.FindViewById<ImageView>(Resource.Id.imCattle).SetImageBitmap(bitmap);
-                bitmap?.Dispose();
+                // download runs off the UI thread, and the image is set only if the row still
+                // shows this item's PDF link by then.
+                var url = "http://www.brandsite.example/producers/alt/" + item.ThumbLocation.Replace("-car", "-alt");
+                var pdfLink = "https://www.brandsite.example" + item.Directory + item.pdfLocation;
+                Task<Bitmap> thumbnail;
+                if (!thumbnails.TryGetValue(url, out thumbnail))
+                    thumbnails[url] = thumbnail = GetImageBitmapFromUrl(url);
+                thumbnail.ContinueWith(t =>
+                {
+                    if (view.FindViewById<Button>(Resource.Id.btnPdfLink).Hint == pdfLink)
+                        view.FindViewById<ImageView>(Resource.Id.imCattle).SetImageBitmap(t.Result);
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             view.FindViewById<TextView>(Resource.Id.tvRanchName).Text = item.RanchName;
             view.FindViewById<TextView>(Resource.Id.tvLocation).Text = item.ProducerCity + ", " + item.ProducerState;
@@ -89,15 +103,15 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 
         /// <summary>
         /// Returns null when the download gives no bytes or the data cannot be decoded. Network
-        /// errors from DownloadData are not caught here.
+        /// errors from DownloadDataTaskAsync are not caught here.
         /// </summary>
-        private Bitmap GetImageBitmapFromUrl(string url)
+        private async Task<Bitmap> GetImageBitmapFromUrl(string url)
         {
             Bitmap imageBitmap = null;
 
             using (var webClient = new System.Net.WebClient())
             {
-                var imageBytes = webClient.DownloadData(url);
+                var imageBytes = await webClient.DownloadDataTaskAsync(url);
                 if (imageBytes != null && imageBytes.Length > 0)
                 {
                     imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);

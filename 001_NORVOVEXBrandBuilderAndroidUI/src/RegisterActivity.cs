@@ -76,9 +76,9 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                 string registerResult = await objMember.Register();
                 if (!string.IsNullOrEmpty(registerResult))
                 {
-                    // Quote characters become spaces, not removed, so a quoted reply keeps a space
-                    // at each end and must still equal the compared text exactly.
-                    registerResult = registerResult.Replace('"', ' ');
+                    // Quote characters become spaces and are trimmed off, so a quoted reply still
+                    // equals the compared text.
+                    registerResult = registerResult.Replace('"', ' ').Trim();
                     if (registerResult == "Email already used")
                     {
                         RunOnUiThread(() => DisplayEmailAddressExistsMessage());

@@ -59,9 +59,9 @@ namespace NORVOVEX.BrandBuilder.Portable
 		public Members (string userJwt)
 		{
 			this.UserJwt = userJwt;
-			// The task is not awaited, so the constructor returns before the profile fields are
-			// filled in.
-			GetUser();
+			// The constructor waits for the task, so the profile fields are filled in, or its
+			// error is thrown, before it returns.
+			GetUser().Wait();
 		}
 
 		/// <summary>
@@ -206,7 +206,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 			Client.DefaultRequestHeaders.Accept.Clear ();
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserJwt);
 			// The member's Key is sent as the restaurantCoKey query value.
-			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "members/GetSpecialistEmail?restaurantCoKey=" + this.Key).Result;
+			HttpResponseMessage response = await Client.GetAsync(ApiSettings.ServiceRoot + "members/GetSpecialistEmail?restaurantCoKey=" + this.Key);
 			if(response.IsSuccessStatusCode)
 			{
 				return await response.Content.ReadAsStringAsync();

@@ -144,7 +144,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		{
 			Client.DefaultRequestHeaders.Accept.Clear ();
 			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Bearer", (string)this.UserId);
-			HttpResponseMessage response = Client.GetAsync (ApiSettings.ServiceRoot + "menumania/EmailMe/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey).Result;
+			HttpResponseMessage response = await Client.GetAsync (ApiSettings.ServiceRoot + "menumania/EmailMe/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey);
 			if (response.IsSuccessStatusCode) {
 				// The body is read but ignored, so only the status code decides the result.
 				await response.Content.ReadAsStringAsync ();

@@ -71,14 +71,24 @@ namespace Android.App
 
 		public void SendBroadcast(Intent intent) => Device.Current.Print("broadcast: " + intent);
 
-		/// <summary>Permissions that the manifest declares are granted when asked.</summary>
+		/// <summary>
+		/// Permissions that the manifest declares are granted when asked. As on Android, the
+		/// system's dialog pauses the screen, and the answer comes before the screen resumes.
+		/// </summary>
 		public void RequestPermissions(string[] permissions, int requestCode)
 		{
 			var results = permissions.Select(p => Device.Current.Declared.Contains(p) ? Permission.Granted : Permission.Denied).ToArray();
-			Device.Current.Granted.UnionWith(permissions.Where(Device.Current.Declared.Contains));
 			Device.Current.Print("permissions asked: " + string.Join(", ", permissions.Zip(results, (p, r) => p + " " + r)));
-			Device.Current.Post(() => OnRequestPermissionsResult(requestCode, permissions, results));
+			Device.Current.Post(() =>
+			{
+				OnPause();
+				Device.Current.Granted.UnionWith(permissions.Where(Device.Current.Declared.Contains));
+				OnRequestPermissionsResult(requestCode, permissions, results);
+				if (Device.Current.Top == this) OnResume();
+			});
 		}
+
+		public void Finish() => Device.Current.Finish(this);
 	}
 
 	public class AlertDialog
@@ -221,7 +231,7 @@ namespace Android.Content
 namespace Android.Content.PM
 {
 	public enum ScreenOrientation { Unspecified = -1, Portrait = 1 }
-	public enum LaunchMode { Multiple = 0, SingleInstance = 3 }
+	public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleInstance = 3 }
 	public enum Permission { Granted = 0, Denied = -1 }
 	public enum PackageInfoFlags { MatchDefaultOnly = 65536 }
 

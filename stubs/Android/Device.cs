@@ -166,9 +166,13 @@ namespace Android.App
 			if (intent.Component == null)
 			{
 				Print("outside app: " + intent);
-				screens.Add(new Outside { Caller = from, Intent = intent, RequestCode = requestCode });
+				// A single-instance activity starts others in a new task, so Android cancels the
+				// result it asks for at once.
+				var cancelled = requestCode != null && from?.GetType().GetCustomAttribute<ActivityAttribute>()?.LaunchMode == LaunchMode.SingleInstance;
+				screens.Add(new Outside { Caller = from, Intent = intent, RequestCode = cancelled ? null : requestCode });
 				below?.OnPause();
 				below?.OnStop();
+				if (cancelled) from.OnActivityResult(requestCode.Value, Result.Canceled, null);
 				return;
 			}
 			var existing = intent.Component.GetCustomAttribute<ActivityAttribute>()?.LaunchMode == LaunchMode.SingleInstance
@@ -195,6 +199,11 @@ namespace Android.App
 				activity.OnResume();
 			}
 			below?.OnStop();
+		}
+
+		internal void Finish(Activity activity)
+		{
+			if (Top == activity) Back(Result.Canceled, null);
 		}
 
 		void Back(Result result, Intent data)

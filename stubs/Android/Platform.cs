@@ -13,6 +13,11 @@ namespace Java.Lang
 	public interface ICharSequence
 	{
 	}
+
+	public class SecurityException : Exception
+	{
+		public SecurityException(string message) : base(message) { }
+	}
 }
 
 namespace Java.IO
@@ -51,6 +56,7 @@ namespace Android.Net
 		string text;
 
 		public static Uri Parse(string uriString) => new Uri { text = uriString };
+		public static Uri FromFile(Java.IO.File file) => Parse("file://" + file.Path);
 
 		public override string ToString() => text;
 	}
@@ -147,7 +153,10 @@ namespace Android.Locations
 		void OnLocationChanged(Location location);
 	}
 
-	/// <summary>The GPS: a listener gets each `gps` fix, and the current fix as soon as it registers.</summary>
+	/// <summary>
+	/// The GPS: a listener gets each `gps` fix, and the current fix as soon as it registers. As on
+	/// Android, registering without the location permission throws.
+	/// </summary>
 	public class LocationManager
 	{
 		public const string GpsProvider = "gps";
@@ -155,6 +164,8 @@ namespace Android.Locations
 		public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
 		{
 			var device = Device.Current;
+			if (!device.Granted.Contains(Android.Manifest.Permission.AccessFineLocation))
+				throw new Java.Lang.SecurityException("\"" + provider + "\" location provider requires ACCESS_FINE_LOCATION permission.");
 			if (device.LocationListeners.Contains(listener)) return;
 			device.LocationListeners.Add(listener);
 			if (device.Fix != null) device.Post(() => { if (device.LocationListeners.Contains(listener)) listener.OnLocationChanged(device.Fix); });

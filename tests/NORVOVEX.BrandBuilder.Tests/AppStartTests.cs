@@ -31,6 +31,7 @@ namespace NORVOVEX.BrandBuilder.Tests
 		public void GpsFixReachesLocationFinderWithItsState()
 		{
 			var phone = new Phone();
+			phone.Do("tap btnLocalConnections");
 			var finder = new LocationFinder(phone.Device.Top);
 			var found = 0;
 			finder.LocationHasBeenFound += (sender, e) => found++;

@@ -36,6 +36,7 @@ namespace NORVOVEX.BrandBuilder.Tests
 
 			Assert.Contains("screen: Brand Assurance", phone.Do("ok", "type etPassword steaks123", "tap btnLogin"));
 			Assert.Equal("2f6c1a9e-3b7d-4c2a-9e51-7a0d4b8c6e11", StoredUserId.GetStoredUserIdFromDevice(phone.Device.Top));
+			Assert.StartsWith("ey", Preferences(phone).GetString("JWT", null));
 			Assert.Equal("2f6c1a9e-3b7d-4c2a-9e51-7a0d4b8c6e11", JwtTools.ExtractGuidFromToken(Preferences(phone).GetString("JWT", null)));
 
 			Assert.Contains("screen: Brand Builder", phone.Do("back"));
@@ -102,6 +103,10 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.Single(Regex.Matches(MenusNeeded(phone, "stacy.lund@norvovex.test", "staff12345"), "dialog: No menus needed"));
 			Assert.DoesNotContain("dialog:", phone.Do("ok", "item listView 0", "back"));
 			Assert.Single(Regex.Matches(phone.Do("back", "tap btnMenusNeeded"), "dialog: No menus needed"));
+
+			// A denied location permission closes the screen instead of asking again.
+			phone.Device.Top.OnRequestPermissionsResult(200, new[] { Android.Manifest.Permission.AccessFineLocation }, new[] { Android.Content.PM.Permission.Denied });
+			Assert.Contains("back to Brand Assurance", phone.Do("show"));
 		}
 
 		[Fact]
@@ -130,11 +135,14 @@ namespace NORVOVEX.BrandBuilder.Tests
 			var phone = AtLogin();
 			MenusNeeded(phone, Dana, "steaks123");
 			phone.Do("item listView 0");
+			var permissions = new[] { Android.Manifest.Permission.Camera, Android.Manifest.Permission.ReadExternalStorage, Android.Manifest.Permission.WriteExternalStorage };
+			phone.Device.Top.OnRequestPermissionsResult(100, permissions, permissions.Select(p => Android.Content.PM.Permission.Denied).ToArray());
+			Assert.DoesNotContain("permissions asked", phone.Do("show"));
 			var camera = phone.Do("tap btnTakeNew");
 			Assert.Contains("permissions asked: android.permission.CAMERA Granted", camera);
 			Assert.Contains("outside app: android.media.action.IMAGE_CAPTURE\n    output=content://com.norvovex.brandbuilder.fileprovider/menu_", camera);
 			var mail = phone.Do("result ok");
-			Assert.Contains("broadcast: android.intent.action.MEDIA_SCANNER_SCAN_FILE content://com.norvovex.brandbuilder.fileprovider/menu_", mail);
+			Assert.Contains("broadcast: android.intent.action.MEDIA_SCANNER_SCAN_FILE file://" + phone.Device.Storage + "/Pictures/BrandBuilder/menu_", mail);
 			Assert.Contains("android.intent.extra.SUBJECT=Menu for Larimer Chophouse (Denver, CO) - 7001 PS5001", mail);
 			Assert.Contains("dialog: Menu Submission Confirmation", phone.Do("back"));
 

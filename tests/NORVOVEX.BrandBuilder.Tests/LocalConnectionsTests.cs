@@ -10,6 +10,7 @@ namespace NORVOVEX.BrandBuilder.Tests
 			var phone = new Phone();
 			var opened = phone.Do("tap btnLocalConnections", "show");
 			Assert.Contains("permissions asked: android.permission.ACCESS_FINE_LOCATION Granted", opened);
+			Assert.DoesNotContain("crash", opened);
 			Assert.Contains("FrameLayout flActivityIndicator\n", opened);
 			Assert.StartsWith("The Prairie Reserve ® brand supports local farmers", phone.Text("lblConnectionStandards"));
 			Assert.StartsWith("Your customers can have pride", phone.Text("lblBuildingCommunity"));
@@ -21,6 +22,10 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.Contains("Button btnPdfLink \"Walt Greer\"", shown);
 			Assert.Contains("Button btnVideoLink \"Play Video>>\"\n", shown);
 			Assert.Contains("FrameLayout flActivityIndicator gone", shown);
+
+			shown = phone.Do("tap btnRegion1", "gps 39.74 -104.99", "show");
+			Assert.Contains("Button btnRegion2 \"Region 2\" background=btn_map_ne\n", shown);
+			Assert.Contains("TextView tvRanchName \"Hart Creek Ranch\"", shown);
 		}
 
 		[Fact]

@@ -59,9 +59,9 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.StartsWith("The Prairie Reserve ® brand maturity specification", phone.Text("lblMaturity"));
 			Assert.StartsWith("screen: Compare Marbling", phone.Do("tap btnCompareMarbling"));
 			phone.Do("tap rbLightMarbling");
-			Assert.Contains("ImageView imgMarblingImage image=marbling04", phone.Do("show"));
+			Assert.Contains("ImageView imgMarblingImage image=marbling01", phone.Do("show"));
 			phone.Do("tap rbAverageMarbling");
-			Assert.Contains("ImageView imgMarblingImage image=marbling03", phone.Do("show"));
+			Assert.Contains("ImageView imgMarblingImage image=marbling02", phone.Do("show"));
 
 			var video = phone.Do("back", "tap btnMarblingMeatMinute");
 			Assert.Contains("analytics: Viewed: Marbling Video", video);
@@ -91,6 +91,20 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.Equal("$1800", phone.Text("lblChangeInProfitResult"));
 
 			Assert.Contains("dialog: Calculation Explanation: Plates sold in 12 weeks", phone.Do("tap btnGrossProfitInfo"));
+
+			// On a device whose culture writes a decimal comma, the '.' typed is still the decimal point.
+			var culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				phone.Do("ok", "tap rbChoiceOrSelectChoice", "type txtNORVOVEXCostOfProduct 1.50", "type txtMenuPrice $30.00", "key txtMenuPrice enter");
+				Assert.Equal("$1800", phone.Text("lblChangeInProfitResult"));
+				Assert.Equal("-$2880", phone.Text("lblCompedMealsResult"));
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]
@@ -143,6 +157,8 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.Contains("$2.39/plate (7.96%) Whole Subprimal VS. $4.00/plate (13.33%) Portion Cut", email);
 
 			phone.Do("back", "tap radMetricUnitOfMeasure");
+			Assert.Equal("5.44", phone.Text("edtStartingWeight"));
+			phone.Do("tap radMetricUnitOfMeasure");
 			Assert.Equal("5.44", phone.Text("edtStartingWeight"));
 			Assert.Equal("113", phone.Text("edtMenuPortionSizeInOunces"));
 			Assert.Equal("35.27", phone.Text("edtTruePortionSize"));

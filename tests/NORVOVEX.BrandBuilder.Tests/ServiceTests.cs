@@ -12,8 +12,8 @@ namespace NORVOVEX.BrandBuilder.Tests
 
 		public ServiceTests() { Service.Start(); }
 
-		/// <summary>A token as the screens hold it: the JSON string's quotes turned into spaces.</summary>
-		static async Task<string> Token(string email, string password) => (await new Members(email, password).Login()).Replace('"', ' ');
+		/// <summary>A token as the screens hold it: the JSON string without its quotes.</summary>
+		static async Task<string> Token(string email, string password) => (await new Members(email, password).Login()).Replace('"', ' ').Trim();
 
 		[Fact]
 		public async Task AccountRegistersLogsInAndReadsTheMember()
@@ -31,6 +31,16 @@ namespace NORVOVEX.BrandBuilder.Tests
 			Assert.Equal("2f6c1a9e-3b7d-4c2a-9e51-7a0d4b8c6e11", member.UserGuid);
 			Assert.True(member.IsVerified && member.IsLinked);
 			Assert.Equal(5001, member.PrimaryCoKey);
+
+			Service.Stop();
+			try
+			{
+				Assert.ThrowsAny<Exception>(() => new Members(jwt));
+			}
+			finally
+			{
+				Service.Start();
+			}
 		}
 
 		[Fact]
