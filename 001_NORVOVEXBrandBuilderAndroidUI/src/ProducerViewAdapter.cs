@@ -52,6 +52,10 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             if (view == null) // no view to re-use, create new
                 view = context.LayoutInflater.Inflate(Resource.Layout.ProducerListView, null);
 
+            // The PDF link is the site root plus Directory plus pdfLocation, so Directory must
+            // begin with "/" and pdfLocation must follow it without a gap.
+            var pdfLink = "https://www.brandsite.example" + item.Directory + item.pdfLocation;
+
             // A recycled row's old image is cleared first, so an item without a thumbnail shows
             // none.
             view.FindViewById<ImageView>(Resource.Id.imCattle).SetImageBitmap(null);
@@ -61,7 +65,6 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                 // download runs off the UI thread, and the image is set only if the row still
                 // shows this item's PDF link by then.
                 var url = "http://www.brandsite.example/producers/alt/" + item.ThumbLocation.Replace("-car", "-alt");
-                var pdfLink = "https://www.brandsite.example" + item.Directory + item.pdfLocation;
                 Task<Bitmap> thumbnail;
                 if (!thumbnails.TryGetValue(url, out thumbnail))
                     thumbnails[url] = thumbnail = GetImageBitmapFromUrl(url);
@@ -76,9 +79,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             view.FindViewById<TextView>(Resource.Id.tvVideoLink).Text = item.VideoLink;
             Button myPdfButton = view.FindViewById<Button>(Resource.Id.btnPdfLink);
             myPdfButton.Text = item.ProducerName;
-            // The PDF link is the site root plus Directory plus pdfLocation, so Directory must
-            // begin with "/" and pdfLocation must follow it without a gap.
-            myPdfButton.Hint = "https://www.brandsite.example" + item.Directory + item.pdfLocation;
+            myPdfButton.Hint = pdfLink;
 
             // A click handler is attached only once per row view. Because the link sits in Hint, a
             // recycled row still passes its current item's link.
