@@ -92,7 +92,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             string[] permissions = new string[] { permission };
 
             // Check if we need to ask for permission first
-            if (CheckSelfPermission(permission) != (int)Permission.Granted)
+            if (CheckSelfPermission(permission) != Permission.Granted)
             {
                 RequestPermissions(permissions, 200);
             }
@@ -118,7 +118,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         /// </summary>
         public void OnClick(View v)
         {
-            var url = ((v as TextView)).Hint;
+            var url = (v as TextView).Hint;
 
             FlurryAgent.LogEvent("Viewed: Producer Video");
 
@@ -209,10 +209,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             try
             {
                 var producers = new Producers(region);
-                var rancherProfiles = await producers.GetRancherProfiles();
-                // The cast requires GetRancherProfiles to return a List; any other sequence throws
-                // and lands in the catch.
-                RancherProfiles = (List<RancherProfile>)rancherProfiles;
+                RancherProfiles = await producers.GetRancherProfiles();
                 HandleGetStateProducersCompleted();
             }
             catch (Exception)

@@ -166,7 +166,6 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             // qualify too.
             if (Companies.ElementAt(e.Position).MenuReceivedDate == DateTime.MinValue)
             {
-                var bundle = new Bundle();
                 var controlIntent = new Intent(this.ApplicationContext, typeof(MenuSubmissionActivity));
                 // The company travels as JSON under "MNCompany", the key MenuSubmissionActivity
                 // reads back.

@@ -290,7 +290,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                 intent.PutExtra(Intent.ExtraSubject, "Portions for Profit Calculation");
                 // The units flag is passed as an integer, 1 for metric and 0 for US units. The
                 // HTML is turned into styled text for the mail body.
-                intent.PutExtra(Intent.ExtraText, Html.FromHtml(global::NORVOVEX.BrandBuilder.Portable.PortionResultHtml.GetForAndroid(portion, whole, wholeWithDrop, metricUnits ? 1 : 0), FromHtmlOptions.ModeLegacy));
+                intent.PutExtra(Intent.ExtraText, Html.FromHtml(PortionResultHtml.GetForAndroid(portion, whole, wholeWithDrop, metricUnits ? 1 : 0), FromHtmlOptions.ModeLegacy));
                 intent.SetType("text/html");
                 StartActivity(intent);
             }

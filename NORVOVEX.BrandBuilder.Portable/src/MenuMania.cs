@@ -70,7 +70,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		{
 			Client.DefaultRequestHeaders.Accept.Clear();
 			// UserId is sent as the bearer token, so it must hold the token and not a user guid.
-			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)this.UserId);
+			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserId);
 			// The filter is added to the query without escaping, so characters like & or # change
 			// the request.
 			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "menumania/GetCompaniesToImpersonate?filter=" + filter).Result;
@@ -88,7 +88,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		public async Task<List<MenuNeededCompany>> GetMenusNeededCompanies()
 		{
 			Client.DefaultRequestHeaders.Accept.Clear ();
-			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)this.UserId);
+			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserId);
 			// The doubles are turned into text with the current culture, so on a comma-decimal
 			// locale 45.5 becomes "45,5" in the path.
 			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "menumania/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey).Result;
@@ -127,7 +127,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		public async Task<List<CompanyToListForUser>> GetCompaniesToListForUser()
 		{
 			Client.DefaultRequestHeaders.Accept.Clear();
-			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)this.UserId);
+			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserId);
 			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "members/GetCompaniesToListForUser").Result;
 			if (response.IsSuccessStatusCode) 
 			{
@@ -143,7 +143,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		public async Task<bool> EmailMenusNeededList()
 		{
 			Client.DefaultRequestHeaders.Accept.Clear ();
-			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Bearer", (string)this.UserId);
+			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Bearer", this.UserId);
 			HttpResponseMessage response = await Client.GetAsync (ApiSettings.ServiceRoot + "menumania/EmailMe/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey);
 			if (response.IsSuccessStatusCode) {
 				// The body is read but ignored, so only the status code decides the result.
