@@ -153,13 +153,13 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 
         }
 
-        private async void GetSpecialistEmailAddress(int coKey, string userId)
+        private async void GetSpecialistEmailAddress(int coKey, string userJwt)
         {
             try
             {
                 // The value may hold several addresses separated by ';', which OnActivityResult
                 // splits into CC entries.
-                string emailAddresses = await new Members(coKey, userId).GetSpecialistEmail();
+                string emailAddresses = await new Members(coKey, userJwt).GetSpecialistEmail();
                 _specialistEmailAddress = emailAddresses;
             }
             catch (Exception)

@@ -67,7 +67,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             var lblLbs3 = FindViewById<TextView>(Resource.Id.lblByProductMoney);
 
             //user inputs
-            var edtYieldLoss = FindViewById<EditText>(Resource.Id.edtFinishedWeight);
+            var edtFinishedWeight = FindViewById<EditText>(Resource.Id.edtFinishedWeight);
             var edtMenuPortion = FindViewById<EditText>(Resource.Id.edtMenuPortionSizeInOunces);
             var edtStartingWeight = FindViewById<EditText>(Resource.Id.edtStartingWeight);
             var edtMoneyPerPound = FindViewById<EditText>(Resource.Id.edtWholeSubPrimalCostPerPound);
@@ -97,7 +97,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                 // Switching to metric: weights in pounds are multiplied by 0.45359237 to get
                 // kilograms, so a 10 lb starting weight becomes 4.54 kg. Every field is rewritten
                 // in place.
-                edtYieldLoss.Text = ((Double.TryParse(edtYieldLoss.Text, out d) ? d : 0) * 0.45359237).ToString("F2");
+                edtFinishedWeight.Text = ((Double.TryParse(edtFinishedWeight.Text, out d) ? d : 0) * 0.45359237).ToString("F2");
                 // Portion size goes from ounces to grams at 28.3495 g per ounce and is rounded to
                 // whole grams, so 8 oz becomes 227 g.
                 edtMenuPortion.Text = ((Double.TryParse(edtMenuPortion.Text, out d) ? d : 0) * 28.3495).ToString("F0");
@@ -127,7 +127,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
                 // pounds and prices per kilogram are multiplied. Any text that fails to parse is
                 // written back as 0.00, so an empty or non-numeric field becomes a zero after a
                 // unit switch.
-                edtYieldLoss.Text = ((Double.TryParse(edtYieldLoss.Text, out d) ? d : 0) / 0.45359237).ToString("F2");
+                edtFinishedWeight.Text = ((Double.TryParse(edtFinishedWeight.Text, out d) ? d : 0) / 0.45359237).ToString("F2");
                 // The gram value was rounded, so this result keeps one decimal: 227 g / 28.3495 =
                 // 8.007, shown as 8.0, and a 10.5 oz entry becomes 298 g and comes back as 10.5 oz.
                 edtMenuPortion.Text = ((Double.TryParse(edtMenuPortion.Text, out d) ? d : 0) / 28.3495).ToString("F1");

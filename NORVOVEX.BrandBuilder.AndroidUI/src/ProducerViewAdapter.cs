@@ -83,11 +83,11 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 
             // A click handler is attached only once per row view. Because the link sits in Hint, a
             // recycled row still passes its current item's link.
-            if (!(myPdfButton.HasOnClickListeners)) { myPdfButton.Click += (object e, EventArgs i) => { myListener.OnClick(myPdfButton); }; }
+            if (!(myPdfButton.HasOnClickListeners)) { myPdfButton.Click += (object sender, EventArgs args) => { myListener.OnClick(myPdfButton); }; }
             Button myButton = view.FindViewById<Button>(Resource.Id.btnVideoLink);
             myButton.Text = "Play Video>>";
             myButton.Hint = item.VideoLink;
-            if (!(myButton.HasOnClickListeners)) { myButton.Click += (object e, EventArgs i) => { myListener.OnClick(myButton); }; }
+            if (!(myButton.HasOnClickListeners)) { myButton.Click += (object sender, EventArgs args) => { myListener.OnClick(myButton); }; }
 
             // Only an exact empty string hides the video button; a null VideoLink leaves it
             // visible.

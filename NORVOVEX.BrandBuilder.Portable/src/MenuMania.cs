@@ -25,7 +25,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		/// </summary>
 		/// <value>The longitude.</value>
 		public double Longitude{get;set;}
-		public string UserId { get; set; }
+		public string UserJwt { get; set; }
 		public int Key { get; set; }
 		public int CoKey { get; set; }
 
@@ -34,43 +34,42 @@ namespace NORVOVEX.BrandBuilder.Portable
 		/// </summary>
 		/// <param name="lattitude">Lattitude.</param>
 		/// <param name="longitude">Longitude.</param>
-		/// <param name="userId">User id.</param>
-		public MenuMania(double lattitude, double longitude, string userId)
+		/// <param name="userJwt">The member's JWT.</param>
+		public MenuMania(double lattitude, double longitude, string userJwt)
 		{
 			this.Lattitude = lattitude;
 			this.Longitude = longitude;
-			this.UserId = userId;
+			this.UserJwt = userJwt;
 		}
 
-		public MenuMania(double lattitude, double longitude, string userId, int coKey)
+		public MenuMania(double lattitude, double longitude, string userJwt, int coKey)
 		{
 			this.Lattitude = lattitude;
 			this.Longitude = longitude;
-			this.UserId = userId;
+			this.UserJwt = userJwt;
 			this.CoKey = coKey;
 		}
 
-		public MenuMania(int key, string userId)
+		public MenuMania(int key, string userJwt)
 		{
 			this.Key = key;
-			this.UserId = userId;
+			this.UserJwt = userJwt;
 		}
 
-		public MenuMania(string userId)
+		public MenuMania(string userJwt)
 		{
-			this.UserId = userId;
+			this.UserJwt = userJwt;
 		}
 
 
 		/// <summary>
-		/// Gets the companies with at least one menu set up for the UserId provided
+		/// Gets the companies with at least one menu set up for the UserJwt provided
 		/// </summary>
 		/// <returns>The companies to impersonate.</returns>
 		public async Task<List<CompanyToImpersonate>> GetCompaniesToImpersonate(string filter)
 		{
 			Client.DefaultRequestHeaders.Accept.Clear();
-			// UserId is sent as the bearer token, so it must hold the token and not a user guid.
-			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserId);
+			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserJwt);
 			// The filter is added to the query without escaping, so characters like & or # change
 			// the request.
 			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "menumania/GetCompaniesToImpersonate?filter=" + filter).Result;
@@ -88,7 +87,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		public async Task<List<MenuNeededCompany>> GetMenusNeededCompanies()
 		{
 			Client.DefaultRequestHeaders.Accept.Clear ();
-			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserId);
+			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserJwt);
 			// The doubles are turned into text with the current culture, so on a comma-decimal
 			// locale 45.5 becomes "45,5" in the path.
 			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "menumania/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey).Result;
@@ -111,7 +110,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 				return new List<ContactToImpersonate>();
 			}
 			Client.DefaultRequestHeaders.Accept.Clear();
-			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserId);
+			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserJwt);
 			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "members/GetContactsForCompany?companyKey=" + coKey).Result;
 			if(response.IsSuccessStatusCode) 
 			{
@@ -127,7 +126,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		public async Task<List<CompanyToListForUser>> GetCompaniesToListForUser()
 		{
 			Client.DefaultRequestHeaders.Accept.Clear();
-			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserId);
+			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", this.UserJwt);
 			HttpResponseMessage response = Client.GetAsync(ApiSettings.ServiceRoot + "members/GetCompaniesToListForUser").Result;
 			if (response.IsSuccessStatusCode) 
 			{
@@ -143,7 +142,7 @@ namespace NORVOVEX.BrandBuilder.Portable
 		public async Task<bool> EmailMenusNeededList()
 		{
 			Client.DefaultRequestHeaders.Accept.Clear ();
-			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Bearer", this.UserId);
+			Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue ("Bearer", this.UserJwt);
 			HttpResponseMessage response = await Client.GetAsync (ApiSettings.ServiceRoot + "menumania/EmailMe/" + this.Lattitude + "/" + this.Longitude + "/" + this.CoKey);
 			if (response.IsSuccessStatusCode) {
 				// The body is read but ignored, so only the status code decides the result.

@@ -24,12 +24,12 @@ namespace NORVOVEX.BrandBuilder.Portable
 
         public double CalculateFoodCostPerPlate()
         {
-            double totalWholeSubprimalDoll = WholeSubprimalValues.WholeSubprimalCost*WholeSubprimalValues.StartingWeightInPounds;
+            double totalWholeSubprimalDollars = WholeSubprimalValues.WholeSubprimalCost*WholeSubprimalValues.StartingWeightInPounds;
             double totalByProductCredit = CalculateTotalByProductValue();
 
             // Subtracts the credit before dividing by steaks. For example, ($96 − $10) / 40 gives
             // $2.15 per plate.
-            return (totalWholeSubprimalDoll - totalByProductCredit)/WholeSubprimalValues.NumberOfCutSteaks;
+            return (totalWholeSubprimalDollars - totalByProductCredit)/WholeSubprimalValues.NumberOfCutSteaks;
         }
         public double CalculateFoodCostPerPlatePercentage()
         {
@@ -48,11 +48,11 @@ namespace NORVOVEX.BrandBuilder.Portable
 
         public double CalculateTrueProductCostInPounds()
         {
-            double totalWholeSubprimalDoll = WholeSubprimalValues.WholeSubprimalCost * WholeSubprimalValues.StartingWeightInPounds;
+            double totalWholeSubprimalDollars = WholeSubprimalValues.WholeSubprimalCost * WholeSubprimalValues.StartingWeightInPounds;
             double totalByProductCredit = CalculateTotalByProductValue();
 
             // For example, ($96 − $10) / 9 lb gives about $9.56/lb of sellable steak.
-            return (totalWholeSubprimalDoll - totalByProductCredit) / WholeSubprimalValues.FinishedWeightInPounds;
+            return (totalWholeSubprimalDollars - totalByProductCredit) / WholeSubprimalValues.FinishedWeightInPounds;
             
         }
         public double CalculateTrueProductCostInOunces()
