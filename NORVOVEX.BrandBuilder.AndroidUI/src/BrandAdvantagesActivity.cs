@@ -16,13 +16,13 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.BrandBasics_BrandAdvantages);
-            TextView myTV = FindViewById<TextView>(Resource.Id.tvAngusCattleTapper);
+            TextView tvAngusCattleTapper = FindViewById<TextView>(Resource.Id.tvAngusCattleTapper);
             // ModeLegacy renders the <i> and <sup> tags and the &reg; entity as styled text rather
             // than literal markup.
-            myTV.TextFormatted = Html.FromHtml("'Angus' is a breed, not a beef brand. There's only one <i>Blue Ridge Select</i> <sup>&reg;</sup> brand. Use these tools to compare other brands.", FromHtmlOptions.ModeLegacy);
+            tvAngusCattleTapper.TextFormatted = Html.FromHtml("'Angus' is a breed, not a beef brand. There's only one <i>Blue Ridge Select</i> <sup>&reg;</sup> brand. Use these tools to compare other brands.", FromHtmlOptions.ModeLegacy);
 
-            Android.Widget.ImageButton myButton = FindViewById<Android.Widget.ImageButton>(Resource.Id.btnBrandComparisonTool);
-            myButton.Click += btnBrandComparisonToolTap;
+            Android.Widget.ImageButton btnBrandComparisonTool = FindViewById<Android.Widget.ImageButton>(Resource.Id.btnBrandComparisonTool);
+            btnBrandComparisonTool.Click += btnBrandComparisonToolTap;
         }
 
         private void btnBrandComparisonToolTap(object sender, System.EventArgs e)

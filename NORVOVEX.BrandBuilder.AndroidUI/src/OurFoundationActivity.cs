@@ -17,12 +17,12 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.BrandBasics_OurFoundation);
-            TextView myTV = FindViewById<TextView>(Resource.Id.tvOurFoundation);
+            TextView tvOurFoundation = FindViewById<TextView>(Resource.Id.tvOurFoundation);
             // ModeLegacy makes the <i> and <sup> tags render as styling, not text.
-            myTV.TextFormatted = Html.FromHtml("Founded in 1978 by real Angus cattlemen, the <i>Blue Ridge Select</i> <sup>&reg;</sup> brand is the original Angus brand. The not-for-profit brand was created by family ranchers with a shared belief that still drives the brand today: that customers can taste the pride that goes into every cut.", FromHtmlOptions.ModeLegacy);
+            tvOurFoundation.TextFormatted = Html.FromHtml("Founded in 1978 by real Angus cattlemen, the <i>Blue Ridge Select</i> <sup>&reg;</sup> brand is the original Angus brand. The not-for-profit brand was created by family ranchers with a shared belief that still drives the brand today: that customers can taste the pride that goes into every cut.", FromHtmlOptions.ModeLegacy);
 
-            TextView myTV2 = FindViewById<TextView>(Resource.Id.tvCornerstone);
-            myTV2.TextFormatted = Html.FromHtml("The <i>Blue Ridge Select</i> <sup>&reg;</sup> brand was the first branded beef program. The first pound was sold in 1978.", FromHtmlOptions.ModeLegacy);
+            TextView tvCornerstone = FindViewById<TextView>(Resource.Id.tvCornerstone);
+            tvCornerstone.TextFormatted = Html.FromHtml("The <i>Blue Ridge Select</i> <sup>&reg;</sup> brand was the first branded beef program. The first pound was sold in 1978.", FromHtmlOptions.ModeLegacy);
         }
 
         protected override void OnStart()

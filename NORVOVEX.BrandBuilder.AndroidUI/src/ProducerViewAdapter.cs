@@ -19,16 +19,16 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
     {
         List<NORVOVEX.BrandBuilder.Portable.RancherProfile> items;
         Activity context;
-        Android.Views.View.IOnClickListener myListener;
+        Android.Views.View.IOnClickListener clickListener;
         /// <summary>
         /// Each thumbnail is downloaded once for this list, whatever the number of redraws.
         /// </summary>
         Dictionary<string, Task<Bitmap>> thumbnails = new Dictionary<string, Task<Bitmap>>();
-        public ProducerViewAdapter(Activity context, List<NORVOVEX.BrandBuilder.Portable.RancherProfile> items, Android.Views.View.IOnClickListener myListener) : base()
+        public ProducerViewAdapter(Activity context, List<NORVOVEX.BrandBuilder.Portable.RancherProfile> items, Android.Views.View.IOnClickListener clickListener) : base()
         {
             this.context = context;
             this.items = items;
-            this.myListener = myListener;
+            this.clickListener = clickListener;
         }
         public override long GetItemId(int position)
         {
@@ -77,17 +77,17 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             view.FindViewById<TextView>(Resource.Id.tvRanchName).Text = item.RanchName;
             view.FindViewById<TextView>(Resource.Id.tvLocation).Text = item.ProducerCity + ", " + item.ProducerState;
             view.FindViewById<TextView>(Resource.Id.tvVideoLink).Text = item.VideoLink;
-            Button myPdfButton = view.FindViewById<Button>(Resource.Id.btnPdfLink);
-            myPdfButton.Text = item.ProducerName;
-            myPdfButton.Hint = pdfLink;
+            Button btnPdfLink = view.FindViewById<Button>(Resource.Id.btnPdfLink);
+            btnPdfLink.Text = item.ProducerName;
+            btnPdfLink.Hint = pdfLink;
 
             // A click handler is attached only once per row view. Because the link sits in Hint, a
             // recycled row still passes its current item's link.
-            if (!(myPdfButton.HasOnClickListeners)) { myPdfButton.Click += (object sender, EventArgs args) => { myListener.OnClick(myPdfButton); }; }
-            Button myButton = view.FindViewById<Button>(Resource.Id.btnVideoLink);
-            myButton.Text = "Play Video>>";
-            myButton.Hint = item.VideoLink;
-            if (!(myButton.HasOnClickListeners)) { myButton.Click += (object sender, EventArgs args) => { myListener.OnClick(myButton); }; }
+            if (!(btnPdfLink.HasOnClickListeners)) { btnPdfLink.Click += (object sender, EventArgs args) => { clickListener.OnClick(btnPdfLink); }; }
+            Button btnVideoLink = view.FindViewById<Button>(Resource.Id.btnVideoLink);
+            btnVideoLink.Text = "Play Video>>";
+            btnVideoLink.Hint = item.VideoLink;
+            if (!(btnVideoLink.HasOnClickListeners)) { btnVideoLink.Click += (object sender, EventArgs args) => { clickListener.OnClick(btnVideoLink); }; }
 
             // Only an exact empty string hides the video button; a null VideoLink leaves it
             // visible.

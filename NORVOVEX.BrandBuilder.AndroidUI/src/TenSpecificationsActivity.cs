@@ -17,10 +17,10 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.SalesObjections_10Specifications);
-            TextView myTV = FindViewById<TextView>(Resource.Id.mefat_tv);
+            TextView tvMaturity = FindViewById<TextView>(Resource.Id.mefat_tv);
             // HTML parsing is used here even though the text has no tags, which keeps it in step
             // with the other screens.
-            myTV.TextFormatted = Html.FromHtml("'A' maturity", FromHtmlOptions.ModeLegacy);
+            tvMaturity.TextFormatted = Html.FromHtml("'A' maturity", FromHtmlOptions.ModeLegacy);
         }
         protected override void OnStart()
         {
