@@ -154,12 +154,12 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 			var rbChoiceOrSelectChoice = FindViewById<RadioButton> (Resource.Id.rbChoiceOrSelectChoice);
 
 			// The grade is passed to DollarsAndSense as the literal "Choice" or "Select".
-			var selectCutIsChoice = "Choice";
+			var gradeType = "Choice";
 
 			if (rbChoiceOrSelectChoice.Checked) {
-				selectCutIsChoice = "Choice";
+				gradeType = "Choice";
 			} else {
-				selectCutIsChoice = "Select";
+				gradeType = "Select";
 			}
 
 			var txtMenuPrice = FindViewById<EditText>(Resource.Id.txtMenuPrice);
@@ -184,7 +184,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
 				Double.TryParse (System.Text.RegularExpressions.Regex.Replace (txtNORVOVEXCostOfProduct.Text, @"[^.0-9]", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out norvovexCostOfProduct) && 
 				txtTotalPlates.Text.Length > 0 && 
 				Int32.TryParse (System.Text.RegularExpressions.Regex.Replace (txtTotalPlates.Text, @"[^0-9]", string.Empty), out totalPlates)) {
-				var dollarsAndSense = new DollarsAndSense (norvovexCostOfProduct, totalPlates, menuPrice, selectCutIsChoice);
+				var dollarsAndSense = new DollarsAndSense (norvovexCostOfProduct, totalPlates, menuPrice, gradeType);
 	
 				// "$#;-$#" rounds to whole dollars and prefixes negatives with "-$", so -1234.6
 				// shows as "-$1235". Zero shows as "$" alone, because '#' prints no digit for

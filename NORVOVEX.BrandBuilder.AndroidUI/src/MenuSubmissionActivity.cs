@@ -159,8 +159,7 @@ namespace NORVOVEX.BrandBuilder.AndroidUI
             {
                 // The value may hold several addresses separated by ';', which OnActivityResult
                 // splits into CC entries.
-                string emailAddresses = await new Members(coKey, userJwt).GetSpecialistEmail();
-                _specialistEmailAddress = emailAddresses;
+                _specialistEmailAddress = await new Members(coKey, userJwt).GetSpecialistEmail();
             }
             catch (Exception)
             {
